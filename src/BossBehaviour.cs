@@ -60,7 +60,7 @@ public class BossBehaviour : AbstractEntity
 		
 		if(state == eCharState.Dead) return;
 
-		// Magic uses the player's full int, with no def subtracted.
+		// Magic uses the player's int less def, at least 1.
 		int _value = getTotalMagic(player);
 		
 		addLife(-_value);
@@ -326,7 +326,7 @@ public class BossBehaviour : AbstractEntity
 		int _base = player.GetComponent<PlayerController>().getTotalInt();
 		int total = Mathf.Clamp(_base - def, 1, _base);
 		
-		return _base;
+		return total;
 	}
 	
 	bool isCritical(GameObject player)

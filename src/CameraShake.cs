@@ -36,7 +36,7 @@ public class CameraShake : MonoSingleton<CameraShake>
     /// value is drained by deltaTime × decreaseFactor, so 0.5 with factor 1 lasts about half a
     /// second. A new call replaces any pending callback.
     /// </summary>
-    public void shake( float value, Action callBack )
+    public void shake( float value, Action callBack = null )
     {
         // When shaking is turned off, nothing is stored and the callback is never invoked.
         if ( GameData.optionShake == 0 )

@@ -12,7 +12,7 @@ public class Damage : MonoBehaviour
 
     Color _color;
 
-    public void initData(Transform target, int dmg, bool cirtical, bool player)
+    public void initData(Transform target, int dmg, bool cirtical = false, bool player = false)
     {
         gameObject.SetActive(true);
 

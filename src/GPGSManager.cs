@@ -72,7 +72,7 @@ public class GPGSManager : MonoSingleton<GPGSManager>
         Login(null);
     }
 
-    public void Login(System.Action<bool> callBack)
+    public void Login(System.Action<bool> callBack = null)
     {
         // The callback is replaced even when already signed in, and in that case it is never
         // called.

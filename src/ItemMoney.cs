@@ -47,8 +47,7 @@ public class ItemMoney : MonoBehaviour
 				_rigidbody.velocity = Vector2.zero;
 
 				GameData.money += money;
-				// Not cumulative: money 500 after adding 100 sets the total to 600.
-				GameData.totalMoney = GameData.money + money;
+				GameData.totalMoney += money;
 
 
 				MonoSingleton<SoundManager>.instance.play_sfx("sfx_itemPick",false);

@@ -498,7 +498,7 @@ public class PlayerController : AbstractEntity
 	{
 		int hp = this.hp + GameData.pointHp * 10;
 		int finalHp = hp * (100 + GameData.treasureHealth) / 100;
-		return hp;
+		return finalHp;
 	}
 	// 마나
 	public int getTotalMp()
