@@ -12,6 +12,7 @@ public static class Host
 {
     public static Action<string> Print = Console.WriteLine;
     static readonly HashSet<GameObject> popups = new HashSet<GameObject>();
+    static bool started;
 
     /// <summary>Starts the game afresh at scene Logo.</summary>
     public static void Start()
@@ -20,7 +21,8 @@ public static class Host
         popups.Clear();
         Debug.Output = line => Print(line);
         Engine.SceneBuilder = Scenes.Build;
-        Engine.OnSceneLoaded += scene => Print("scene " + scene);
+        if (!started) Engine.OnSceneLoaded += scene => Print("scene " + scene);
+        started = true;
         Popups.Register();
         SceneManager.LoadScene("Logo");
         Engine.Flush();

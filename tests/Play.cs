@@ -1,0 +1,39 @@
+// The tests' start: the host begins the game afresh in a temporary folder, runs the host's own
+// commands in process and keeps what it printed.
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+    protected readonly StringBuilder output = new StringBuilder();
+    readonly string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected Play()
+    {
+        Application.persistentDataPath = folder;
+        UnityEngine.Random.InitState(7);
+        Host.Print = line => output.AppendLine(line);
+        Host.Start();
+    }
+
+    /// <summary>Runs host command lines and gives what they printed.</summary>
+    protected string Do(params string[] lines)
+    {
+        int from = output.Length;
+        foreach (string line in lines) Host.Run(line);
+        return output.ToString(from, output.Length - from);
+    }
+
+    protected string Screen() => Do("screen");
+
+    public void Dispose()
+    {
+        Assert.Empty(Engine.Errors);
+        try { Directory.Delete(folder, true); } catch (IOException) { }
+    }
+}
