@@ -149,6 +149,10 @@ public class EnemyBehaviour : AbstractEntity
 		this.hp = monsterData.hp;
 		this.mp = monsterData.mp;
 		this.money = monsterData.money;
+		this.hpRate = monsterData.hpRate;
+		this.mpRate = monsterData.mpRate;
+		this.keyRate = monsterData.keyRate;
+		this.diaRate = monsterData.diaRate;
 		this.chance = monsterData.chance;
 		this.sprites[0] = monsterData.sprite[0];
 		this.sprites[1] = monsterData.sprite[1];

@@ -39,7 +39,6 @@ public class GoldBoxBehaviour : AbstractEntity
 		ObjectData bonusData = MonoSingleton<TableManager>.instance.getObjectData(itemID);
 
 		this.id = bonusData.id;
-		// Chests set drop rates from the table, while enemies do not.
 		this.nameing = bonusData.name;
 		this.hp = bonusData.hp;
 		this.mp = bonusData.mp;

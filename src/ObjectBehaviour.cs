@@ -43,6 +43,10 @@ public class ObjectBehaviour : AbstractEntity
 		this.hp = bonusData.hp;
 		this.mp = bonusData.mp;
 		this.money = bonusData.dropMoney;
+		this.hpRate = bonusData.hpRate;
+		this.mpRate = bonusData.mpRate;
+		this.keyRate = bonusData.keyRate;
+		this.diaRate = bonusData.diaRate;
 		this.sprites[0] = bonusData.sprite[0];
 		this.sprites[1] = bonusData.sprite[1];
 		this._rigidbody.velocity = Vector3.zero;

@@ -34,6 +34,7 @@ public abstract class Play : IDisposable
     public void Dispose()
     {
         Assert.Empty(Engine.Errors);
+        PlayerPrefs.Save();
         try { Directory.Delete(folder, true); } catch (IOException) { }
     }
 }

@@ -82,7 +82,11 @@ namespace UnityEngine
         /// <summary>Clears every object, timer and saved setting, as a fresh start of the game.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in all) g.destroyed = true;
+            foreach (GameObject g in all)
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
             all.Clear(); pending.Clear(); doomed.Clear(); delayed.Clear(); Prefabs.Clear(); Errors.Clear();
             building = templates = 0; nextScene = null; activeScene = ""; frame = 0;
             Time.Reset(); Input.Clear(); PlayerPrefs.Reload(); Application.isQuitRequested = false;

@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         static Dictionary<string, string> values;
         static bool dirty;
-        static string File => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+        static string folder, File;
 
         static Dictionary<string, string> Values
         {
@@ -21,6 +21,8 @@ namespace UnityEngine
             {
                 if (values != null) return values;
                 values = new Dictionary<string, string>();
+                folder = Application.persistentDataPath;
+                File = Path.Combine(folder, "PlayerPrefs.txt");
                 if (System.IO.File.Exists(File))
                     foreach (string line in System.IO.File.ReadAllLines(File))
                     {
@@ -31,7 +33,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Reload() { values = null; dirty = false; }
+        internal static void Reload() { Flush(); values = null; }
         internal static void Flush() { if (dirty) Save(); }
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
@@ -48,7 +50,8 @@ namespace UnityEngine
 
         public static void Save()
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
+            if (values == null) return;
+            Directory.CreateDirectory(folder);
             System.IO.File.WriteAllLines(File, Values.Select(p => p.Key + "\t" + p.Value.Replace("\\", "\\\\").Replace("\n", "\\n")));
             dirty = false;
         }
