@@ -96,9 +96,10 @@ public class ItemUpgradePopup : BasePopup
 		else
 		{
 			_upgradeSlot.gameObject.SetActive(false);
+			_prevData = MonoSingleton<TableManager>.instance.getItemData(itemType, upgradeLevel);
+			_nextData = null;
 		}
-		// _prevData is only refreshed by upgradeSlot, so at max level this reads the data from the
-		// previously chosen slot.
+		// At max level _prevData is this slot's last level and there is no next level to buy.
 		_tooltipLevel = _prevData.id;
 		_tooltipObj = _currSlot.obj;
 		_tooltipClick = true;
@@ -196,6 +197,7 @@ public class ItemUpgradePopup : BasePopup
 		else
 		{
 			_upgradeSlot.gameObject.SetActive(false);
+			_nextData = null;
 		}
 	}
 

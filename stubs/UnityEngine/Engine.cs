@@ -299,8 +299,10 @@ namespace UnityEngine
                 result = copy;
                 return true;
             }
-            if (type.IsValueType) return true;
-            if (type.GetCustomAttribute<SerializableAttribute>() != null && type.GetConstructor(Type.EmptyTypes) != null)
+            bool serializable = type.GetCustomAttribute<SerializableAttribute>() != null;
+            // The game's [Serializable] structs are copied field by field like its classes, so references inside them point into the clone.
+            if (type.IsValueType && (!serializable || type.Assembly == typeof(object).Assembly)) return true;
+            if (serializable && (type.IsValueType || type.GetConstructor(Type.EmptyTypes) != null))
             {
                 object copy = Activator.CreateInstance(type);
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))

@@ -15,7 +15,7 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name { get; set; }
+        public virtual string name { get; set; }
         internal bool destroyed;
 
         public static bool operator ==(Object a, Object b)
@@ -132,6 +132,8 @@ namespace UnityEngine
     {
         GameObject owner;
         internal void Attach(GameObject g) { owner = g; name = g.name; }
+        /// <summary>As in Unity, a component's name is its object's name.</summary>
+        public override string name { get => owner != null ? owner.name : base.name; set { if (owner != null) owner.name = value; else base.name = value; } }
         public GameObject gameObject => owner;
         public Transform transform => owner?.transform;
         public string tag { get => owner.tag; set => owner.tag = value; }
