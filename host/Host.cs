@@ -43,7 +43,7 @@ public static class Host
                 Engine.Step(1f / 60f);
                 break;
             case "touch":
-                GameObject target = GameObject.Find(words[1]);
+                GameObject target = Engine.Objects().Where(g => g.name == words[1]).OrderBy(g => g.transform.position.x).FirstOrDefault();
                 if (target == null) { Print("no object " + words[1]); return; }
                 Collider2D box = target.GetComponentInChildren<Collider2D>();
                 Vector3 at = box != null ? (Vector3)((box.Box.min + box.Box.max) * 0.5f) : target.transform.position;

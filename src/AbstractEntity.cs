@@ -74,6 +74,12 @@ public class AbstractEntity : MonoBehaviour
 		return transform.position;
 	}
 
+	void Awake()
+	{
+		MonoSingleton<ListenerSystem>.instance.addListener(new Listener(this.gameObject, "gamePause", "onPause"));
+		MonoSingleton<ListenerSystem>.instance.addListener(new Listener(this.gameObject, "gameResume", "onResume"));
+	}
+
 	void Update()
 	{
 		if (GameData.pause) return;

@@ -181,6 +181,8 @@ namespace UnityEngine
                 methods[(type, name)] = found = list.ToArray();
             }
             return found.FirstOrDefault(m => m.GetParameters().Length == 1 && value != null && m.GetParameters()[0].ParameterType.IsInstanceOfType(value))
+                // a number passed to a wider number parameter (int to float), as reflection's Invoke widens it
+                ?? found.FirstOrDefault(m => m.GetParameters().Length == 1 && value != null && value.GetType().IsPrimitive && m.GetParameters()[0].ParameterType.IsPrimitive)
                 ?? found.FirstOrDefault(m => m.GetParameters().Length == 0)
                 ?? found.FirstOrDefault(m => value == null && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsValueType);
         }

@@ -13,6 +13,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
 
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
     public class Object
     {
         public virtual string name { get; set; }
@@ -67,6 +72,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (destroyed) throw new MissingReferenceException("The GameObject " + name + " has been destroyed but is still used.");
             if (active == value) return;
             bool before = activeInHierarchy;
             active = value;
