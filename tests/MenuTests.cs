@@ -32,14 +32,14 @@ public class MenuTests : Play
         Assert.Contains("scene IntroGame", seen);
 
         Host.Start();
-        seen = Do("wait 4", "click MenuPanel onNewClick", "click ComfirmPopup onYesClick", "wait 3", "click StoryPanel onSkipClick", "wait 2");
+        seen = Do("wait 4", "click MenuPanel onNewClick", "click ComfirmPopup onYesClick", "wait 2", "click StoryPanel onSkipClick", "wait 2");
         Assert.Contains("scene IntroGame", seen);
     }
 
     [Fact]
     public void HeroChoiceSetsGaugesAndStartSavesTheHero()
     {
-        Do("wait 4", "click MenuPanel onNewClick", "click ComfirmPopup onYesClick", "wait 3", "click StoryPanel onSkipClick", "wait 2");
+        Do("wait 4", "click MenuPanel onNewClick", "click ComfirmPopup onYesClick", "wait 2", "click StoryPanel onSkipClick", "wait 2");
         Assert.Contains("Str: 20", Do("click IntroGamePanel onKnightClick 0", "screen"));
         Assert.Contains("Int: 25", Do("click IntroGamePanel onWizardClick 1", "screen"));
         Assert.Contains("Int: 25", Do("click IntroGamePanel onTheifClick 2", "screen"));
@@ -48,7 +48,7 @@ public class MenuTests : Play
         Assert.Equal(1, GameData.continueGame);
 
         Host.Start();
-        Do("wait 4", "click MenuPanel onNewClick", "click ComfirmPopup onYesClick", "wait 3", "click StoryPanel onSkipClick", "wait 2");
+        Do("wait 4", "click MenuPanel onNewClick", "click ComfirmPopup onYesClick", "wait 2", "click StoryPanel onSkipClick", "wait 2");
         Assert.Contains("scene Menu", Do("click IntroGamePanel onGameCancel", "wait 2"));
     }
 
