@@ -31,6 +31,17 @@ public abstract class Play : IDisposable
 
     protected string Screen() => Do("screen");
 
+    /// <summary>Continues a saved game with the hero from the menu, every tutorial already seen unless asked.</summary>
+    protected string StartRun(string hero = "Knight", bool tutorials = false)
+    {
+        Do("wait 4");
+        GameData.selectCharacter = hero;
+        GameData.continueGame = 1;
+        if (!tutorials)
+            foreach (eTutorialID id in Enum.GetValues(typeof(eTutorialID))) GameData.setTutorial(id, 1);
+        return Do("click MenuPanel onContinueClick", "wait 4");
+    }
+
     public void Dispose()
     {
         Assert.Empty(Engine.Errors);
