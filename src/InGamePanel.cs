@@ -68,6 +68,9 @@ public class InGamePanel : BasePanel {
 	}
 
 	void initCharacter(){
+		GameData.applyAttribute (GameData.equipTreasure01);
+		GameData.applyAttribute (GameData.equipTreasure02);
+		GameData.applyAttribute (GameData.equipTreasure03);
 		MonoSingleton<GameManager>.instance.InitCharacter ();
 		controller = MonoSingleton<GameManager>.instance.controller;
 	}

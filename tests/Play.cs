@@ -2,6 +2,8 @@
 // commands in process and keeps what it printed.
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -13,8 +15,15 @@ public abstract class Play : IDisposable
     protected readonly StringBuilder output = new StringBuilder();
     readonly string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>The game's static values as a fresh process has them, put back before each test.</summary>
+    static readonly (FieldInfo field, object value)[] statics = typeof(GameData).Assembly.GetTypes()
+        .Where(t => !t.ContainsGenericParameters)
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
+
     protected Play()
     {
+        foreach (var (field, value) in statics) field.SetValue(null, value);
         Application.persistentDataPath = folder;
         UnityEngine.Random.InitState(7);
         Host.Print = line => output.AppendLine(line);
