@@ -76,8 +76,7 @@ public class WizardController : PlayerController
 	}
 	
 	/// <summary>
-	/// Unlike the knight, this spends the mana cost after resolve, and the skill's own resolve may
-	/// already have taken it.
+	/// Mana is checked here but not spent; the skill's own resolve takes the mana.
 	/// </summary>
 	public override void skillFire(int index)
 	{
@@ -90,8 +89,6 @@ public class WizardController : PlayerController
 		}
 		
 		skill.resolve(this.gameObject, index);
-		GameData.curMp -= skill.skillData.manaCost;
-		MonoSingleton<ListenerSystem>.instance.sendToListener(new Message("hud_buff", skill.skillData, index));
 		MonoSingleton<ListenerSystem>.instance.sendToListener(new Message("hud_update", null));	
 	}
 	

@@ -153,6 +153,13 @@ public class RunTests : Play
         Assert.Equal(50, GameData.boostDef);
         Assert.Equal(0, GameData.curMp);
         Assert.Equal(2, GameData.skillUse);
+
+        // two boosts at once each end on their own
+        GameData.curMp = 10;
+        Assert.True(Until(() => Ready(1), 20));
+        Do("click InGamePanel onSkill01Click", "wait 10.1");
+        Assert.Equal(0, GameData.boostDef);
+        Assert.Equal(0, GameData.boostStr);
     }
 
     [Fact]
@@ -210,6 +217,15 @@ public class RunTests : Play
         Do("wait 0.5");
         GameData.curMp = 1;
         Assert.Contains("NotifyText: Not enough MP", Do("click InGamePanel onSkillFireBall", "screen"));
+
+        // the Wizard's Magic Up costs its 15 MP once, and ends
+        Assert.True(Until(() => Ready(1), 20));
+        GameData.curMp = 40;
+        Do("click InGamePanel onSkill01Click");
+        Assert.Equal(25, GameData.curMp);
+        Assert.Equal(50, GameData.boostInt);
+        Do("wait 10.1");
+        Assert.Equal(0, GameData.boostInt);
     }
 
     [Fact]
