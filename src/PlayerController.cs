@@ -448,9 +448,8 @@ public class PlayerController : AbstractEntity
 	// 치명타 성공 공격력
 	public int getTotalInt()
 	{
-		// Both bounds start from str here, not from inte.
-		int str = this.str + GameData.pointInt * 5;
-		int max = this.str + GameData.pointInt * 5;
+		int str = this.inte + GameData.pointInt * 5;
+		int max = this.inte + GameData.pointInt * 5;
 
 		for(int i=0; i<equipItemDatas.Length; ++i)
 		{
@@ -458,7 +457,7 @@ public class PlayerController : AbstractEntity
 			max += equipItemDatas[i].maxInt;
 		}
 		
-		int skillRate = GameData.boostInt + GameData.treasureCritical;
+		int skillRate = GameData.boostInt + GameData.treasureMagic;
 		str = str * (100 + skillRate) / 100;
 		max = max * (100 + skillRate) / 100;
 				

@@ -209,7 +209,7 @@ public class RunTests : Play
         Assert.True(Until(() => Monster != null, 15));
         EnemyBehaviour monster = Monster;
         Assert.True(Until(() => monster.hp < 40, 10));
-        Assert.InRange(40 - monster.hp, 18, 19); // the Wizard's magic (16 + necklace 2..4) on a monster
+        Assert.InRange(40 - monster.hp, 27, 28); // the Wizard's magic (Int 25 + necklace 2..4) on a monster
         int balls = Engine.Objects().Count(g => g.name == "FireBall(Clone)");
         Do("click InGamePanel onSkillFireBall", "click InGamePanel onSkillFireBall");
         Assert.Equal(78, GameData.curMp);
@@ -312,6 +312,9 @@ public class RunTests : Play
     {
         GameData.monsterLevel = 5; // the last level: the boss (def 4) comes
         GameData.equipSkill01 = 6;
+        GameData.pointInt = 4;
+        GameData.setTreasureItem(9); // the Old Tome: magic +20%
+        GameData.equipTreasure01 = 9;
         StartRun();
         Func<BossBehaviour> boss = () => All<BossBehaviour>("Monster").FirstOrDefault();
         Assert.True(Until(() => boss() != null && Monster == null || boss() != null && boss().transform.position.x < Monster.transform.position.x - 1, 30));
@@ -320,8 +323,8 @@ public class RunTests : Play
         Assert.Equal(eCharState.Move, b.state);
         int hp = b.hp;
         Do("click InGamePanel onSkill01Click");
-        // the Knight's int is 22 or 23 (str 20 + necklace 2..4)
-        Assert.InRange(hp - b.hp, 22 - 4, 23 - 4);
+        // the Knight's int is 32 or 33: (Int 5 + 4 points of 5 + necklace 2..4) and 20% more
+        Assert.InRange(hp - b.hp, 32 - 4, 33 - 4);
     }
 
     [Fact]
