@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -43,9 +42,6 @@ public static partial class Scenes
         Tutorials();
         EnemyManagerAndPools();
     }
-
-    static void Set(object o, string field, object value) =>
-        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.SetValue(o, value);
 
     /// <summary>An entity's body: rigidbody, centred box, sprite child and animator on g.</summary>
     static T Entity<T>(GameObject g, float w, float h, bool kinematic) where T : AbstractEntity
@@ -93,12 +89,12 @@ public static partial class Scenes
         speech.transform.localPosition = new Vector3(0, 1.9f, 0);
         speech._speech = speech.gameObject.AddComponent<TextMesh>();
         speech.gameObject.SetActive(false);
-        Set(c, "speech", speech);
-        Set(c, "_animation", p._animation);
-        Set(c, "_renderer", p._animation);
-        Set(c, "_animator", p._animator);
-        Set(c, "_shadow", Make.Obj("Shadow", g.transform).transform);
-        Set(c, "tombstone", Make.Obj("Tombstone", g.transform, null, 0, 6));
+        Make.Set(c, "speech", speech);
+        Make.Set(c, "_animation", p._animation);
+        Make.Set(c, "_renderer", p._animation);
+        Make.Set(c, "_animator", p._animator);
+        Make.Set(c, "_shadow", Make.Obj("Shadow", g.transform).transform);
+        Make.Set(c, "tombstone", Make.Obj("Tombstone", g.transform, null, 0, 6));
     }
 
     /// <summary>A HUD icon (tagged as a flying drop's target) with its counter text.</summary>
@@ -146,7 +142,7 @@ public static partial class Scenes
             panel.hudBuff._iconList.Add(icon);
         }
         panel.hudScore = Make.Add<HudScore>("HudScore", t);
-        Set(panel.hudScore, "_txtScore", Make.Text("TotalScore", panel.hudScore.transform));
+        Make.Set(panel.hudScore, "_txtScore", Make.Text("TotalScore", panel.hudScore.transform));
 
         panel.skillSlot = new SkillButton[2];
         for (int i = 0; i < 2; i++)
@@ -182,7 +178,7 @@ public static partial class Scenes
                 list = Enumerable.Range(1, n).Select(i => Hidden(Make.Text("Tutorial" + id + i, root, id + " " + i + "/" + n).gameObject)).ToList()
             });
         }
-        Set(Make.Add<TutorialManager>("TutorialManager"), "tutorialList", list);
+        Make.Set(Make.Add<TutorialManager>("TutorialManager"), "tutorialList", list);
     }
 
     static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
@@ -195,10 +191,10 @@ public static partial class Scenes
     static GameObject Pop<T>(string name, string textField, string text = "") where T : MonoBehaviour => Prefab(name, () =>
     {
         T pop = Make.Add<T>(name);
-        Set(pop, textField, Make.Text(name + "Text", pop.transform, text));
+        Make.Set(pop, textField, Make.Text(name + "Text", pop.transform, text));
         Animator animator = pop.gameObject.AddComponent<Animator>();
         animator.AddEvent("", 0.5f, "onEffectFinish");
-        Set(pop, "_animator", animator);
+        Make.Set(pop, "_animator", animator);
         if (pop is Critical critical) (critical._rigidbody = pop.gameObject.AddComponent<Rigidbody2D>()).isKinematic = true;
         return pop.gameObject;
     });
@@ -207,14 +203,14 @@ public static partial class Scenes
     {
         GameObject g = Make.Obj(name);
         g.AddComponent<SpriteRenderer>();
-        Set(g.AddComponent<T>(), "_rigidbody", g.AddComponent<Rigidbody2D>());
+        Make.Set(g.AddComponent<T>(), "_rigidbody", g.AddComponent<Rigidbody2D>());
         return g;
     });
 
     static GameObject Prop<T>(string name, float w, float h) where T : AbstractEntity => Prefab(name, () =>
     {
         GameObject g = Make.Obj(name, null, name == "Boss" ? "Enemy" : "Object");
-        Set(Entity<T>(g, w, h, false), "_shadow", Make.Obj("Shadow", g.transform).transform);
+        Make.Set(Entity<T>(g, w, h, false), "_shadow", Make.Obj("Shadow", g.transform).transform);
         return g;
     });
 

@@ -34,6 +34,10 @@ public static class Make
         return g.AddComponent<T>();
     }
 
+    /// <summary>Sets a serialized field of o by name, private ones too, as the scene file would.</summary>
+    public static void Set(object o, string field, object value) =>
+        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.SetValue(o, value);
+
     public static Text Text(string name, Transform parent, string text = "")
     {
         Text t = Add<Text>(name, parent);

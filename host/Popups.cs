@@ -2,7 +2,6 @@
 // The root object (named after the popup) holds the popup component, so `click <Popup> <method>` reaches its buttons.
 using System;
 using System.Linq;
-using System.Reflection;
 using CompleteProject;
 using UnityEngine;
 using UnityEngine.UI;
@@ -55,8 +54,7 @@ public static class Popups
             var products = new[] { new inappData { productId = "dia_30", value = 30 }, new inappData { productId = "dia_100", value = 100 }, new inappData { productId = "dia_300", value = 300 } };
             foreach (inappData product in products)
                 p.inapps.Add(new ItemShopPopup.itemData { image = Make.Add<Image>("Inapp_" + product.productId, p.transform) });
-            typeof(Purchaser).GetField("productData", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(p.gameObject.AddComponent<Purchaser>(), products.ToList());
+            Make.Set(p.gameObject.AddComponent<Purchaser>(), "productData", products.ToList());
         });
         Popup<SkillShopPopup>(p =>
         {

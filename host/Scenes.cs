@@ -66,7 +66,6 @@ public static partial class Scenes
         panel._txtScore = Make.Text("Score", panel.transform);
         Make.Fill(panel);
         Text label = Make.Text("Label", panel.transform);
-        label.gameObject.AddComponent<UITextHelper>();
-        typeof(UITextHelper).GetField("languageKey", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(label.GetComponent<UITextHelper>(), "text_label_menu");
+        Make.Set(label.gameObject.AddComponent<UITextHelper>(), "languageKey", "text_label_menu");
     }
 }

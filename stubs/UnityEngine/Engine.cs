@@ -200,12 +200,11 @@ namespace UnityEngine
             return true;
         }
 
-        internal static bool Send(GameObject g, string name, object value, bool require, bool anyState)
+        internal static bool Send(GameObject g, string name, object value)
         {
             bool found = false;
             foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
                 if (!mb.destroyed) found |= Send(mb, name, value);
-            if (!found && require) Debug.LogError($"SendMessage {name} has no receiver on {g.name}");
             return found;
         }
 

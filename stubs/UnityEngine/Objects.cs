@@ -97,23 +97,24 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.Walk().Where(t => includeInactive || t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
 
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (activeInHierarchy) Engine.Send(this, method, value, options == SendMessageOptions.RequireReceiver, true);
-        }
+        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
+            Deliver(new[] { transform }, method, value, options);
         public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
-            bool found = false;
-            for (Transform t = transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy) found |= Engine.Send(t.gameObject, method, value, false, true);
-            if (!found && options == SendMessageOptions.RequireReceiver) throw new MissingMethodException(name, method);
+            var line = new List<Transform>();
+            for (Transform t = transform; t != null; t = t.parent) line.Add(t);
+            Deliver(line, method, value, options);
         }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
+            Deliver(transform.Walk().ToList(), method, value, options);
+
+        /// <summary>Sends the message to each active object of targets; an unanswered required one is logged, as Unity does.</summary>
+        void Deliver(IEnumerable<Transform> targets, string method, object value, SendMessageOptions options)
         {
             bool found = false;
-            foreach (Transform t in transform.Walk().ToList())
-                if (t.gameObject.activeInHierarchy) found |= Engine.Send(t.gameObject, method, value, false, true);
-            if (!found && options == SendMessageOptions.RequireReceiver) throw new MissingMethodException(name, method);
+            foreach (Transform t in targets)
+                if (t.gameObject.activeInHierarchy) found |= Engine.Send(t.gameObject, method, value);
+            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError($"SendMessage {method} has no receiver on {name}");
         }
 
         public static GameObject Find(string name)

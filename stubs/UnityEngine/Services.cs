@@ -229,12 +229,13 @@ namespace UnityEngine
                 t.position = p;
             }
             List<Collider2D> all = Colliders();
+            bool[] bodied = all.Select(c => c.attachedRigidbody != null).ToArray();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
+                    if (!bodied[i] && !bodied[j]) continue;
                     var (amin, amax) = a.Box;
                     var (bmin, bmax) = b.Box;
                     if (amin.x > bmax.x || bmin.x > amax.x || amin.y > bmax.y || bmin.y > amax.y) continue;
