@@ -168,7 +168,6 @@ namespace UnityEngine
                     Engine.Send(mb, value ? "OnEnable" : "OnDisable", null);
             }
         }
-        public bool isActiveAndEnabled => on && gameObject != null && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -220,12 +219,7 @@ namespace UnityEngine
             get => parentT == null ? localPosition : parentT.position + localPosition;
             set => localPosition = parentT == null ? value : value - parentT.position;
         }
-        public Vector3 eulerAngles { get => localEulerAngles; set => localEulerAngles = value; }
-        public Quaternion rotation { get => new Quaternion(localEulerAngles); set => localEulerAngles = value.euler; }
-        public Quaternion localRotation { get => rotation; set => rotation = value; }
         public Transform root => parentT == null ? this : parentT.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Transform Find(string path)
@@ -251,17 +245,5 @@ namespace UnityEngine
         public void Rotate(Vector3 euler) => localEulerAngles += euler;
     }
 
-    public class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = value; }
-        public Vector2 sizeDelta;
-    }
-
-    public struct Quaternion
-    {
-        public Vector3 euler;
-        public Quaternion(Vector3 e) { euler = e; }
-        public static Quaternion identity => new Quaternion(Vector3.zero);
-        public static Quaternion Euler(float x, float y, float z) => new Quaternion(new Vector3(x, y, z));
-    }
+    public class RectTransform : Transform { }
 }

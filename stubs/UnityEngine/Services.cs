@@ -38,13 +38,9 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static int GetInt(string key, int def = 0) => Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : def;
-        public static float GetFloat(string key, float def = 0) =>
-            Values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : def;
         public static string GetString(string key, string def = "") => Values.TryGetValue(key, out string v) ? v : def;
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, value ?? "");
-        public static void DeleteKey(string key) { Values.Remove(key); dirty = true; }
         public static void DeleteAll() { Values.Clear(); dirty = true; }
         static void Set(string key, string value) { Values[key] = value; dirty = true; }
 
@@ -115,7 +111,6 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     public static class Input
@@ -126,11 +121,10 @@ namespace UnityEngine
         public static int touchCount => touches.Count;
         public static Touch GetTouch(int i) => touches[i];
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetMouseButton(int button) => button == 0 && mouseDown;
 
         /// <summary>Puts a finger down at a screen point for the next frame (the host's touch and tap).</summary>
         public static void SetTouch(Vector2 position, TouchPhase phase = TouchPhase.Began) =>
-            touches.Add(new Touch { position = position, phase = phase, fingerId = touches.Count });
+            touches.Add(new Touch { position = position, phase = phase });
         /// <summary>Presses the mouse button at a screen point for the next frame.</summary>
         public static void SetMouse(Vector3 position) { mousePosition = position; mouseDown = true; }
         internal static void Clear() { touches.Clear(); mouseDown = false; }
@@ -145,7 +139,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
-        public float orthographicSize = 5;
         public Vector3 ScreenToWorldPoint(Vector3 p) => p;
         public Vector3 WorldToScreenPoint(Vector3 p) => p;
         public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, -10), Vector3.forward);

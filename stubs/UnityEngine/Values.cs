@@ -10,8 +10,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 one => new Vector2(1, 1);
         public static Vector2 right => new Vector2(1, 0);
-        public static Vector2 left => new Vector2(-1, 0);
-        public static Vector2 up => new Vector2(0, 1);
         public float sqrMagnitude => x * x + y * y;
         public float magnitude => (float)Math.Sqrt(sqrMagnitude);
         public void Set(float nx, float ny) { x = nx; y = ny; }
@@ -33,14 +31,11 @@ namespace UnityEngine
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 left => new Vector3(-1, 0, 0);
         public static Vector3 right => new Vector3(1, 0, 0);
-        public static Vector3 up => new Vector3(0, 1, 0);
-        public static Vector3 down => new Vector3(0, -1, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(sqrMagnitude);
         public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
         public static Vector3 MoveTowards(Vector3 a, Vector3 b, float step)
         {
             Vector3 d = b - a;
@@ -66,8 +61,6 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color red => new Color(1, 0, 0);
         public static Color white => new Color(1, 1, 1);
-        public static Color black => new Color(0, 0, 0);
-        public static Color clear => new Color(0, 0, 0, 0);
     }
 
     public struct Color32
@@ -80,18 +73,11 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Infinity = float.PositiveInfinity;
-        public const float PI = (float)Math.PI;
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Abs(float f) => Math.Abs(f);
-        public static float Min(float a, float b) => Math.Min(a, b);
-        public static float Max(float a, float b) => Math.Max(a, b);
-        public static int RoundToInt(float f) => (int)Math.Round(f);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static float Sin(float f) => (float)Math.Sin(f);
     }
 
     public static class Random
@@ -100,7 +86,6 @@ namespace UnityEngine
         public static void InitState(int seed) => rng = new System.Random(seed);
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static float value => (float)rng.NextDouble();
         public static Vector3 insideUnitSphere
         {
             get
@@ -116,22 +101,16 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime => deltaTime;
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime => deltaTime;
-        public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
-            unscaledTime += dt;
-            frameCount++;
         }
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1; frameCount = 0; }
+        internal static void Reset() { deltaTime = time = 0; timeScale = 1; }
     }
 
     public static class Debug
@@ -139,7 +118,6 @@ namespace UnityEngine
         /// <summary>Where log lines go; the console unless the host or a test says otherwise.</summary>
         public static Action<string> Output = Console.WriteLine;
         public static void Log(object message) => Output?.Invoke(message?.ToString());
-        public static void LogWarning(object message) => Output?.Invoke("Warning: " + message);
         public static void LogError(object message) => Output?.Invoke("Error: " + message);
     }
 
