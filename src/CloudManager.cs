@@ -286,7 +286,7 @@ public class CloudManager : MonoSingleton<CloudManager>
         GameData.monsterLevel = Convert.ToInt32(strs[12]);
 
         /*flag게임 전체 획득*/
-        GameData.totalMoney = Convert.ToInt32(strs[13]);
+        GameData.totalMoney = Convert.ToInt64(strs[13]);
         GameData.totalItemHp = Convert.ToInt32(strs[14]);
         GameData.totalItemMp = Convert.ToInt32(strs[15]);
         GameData.totalItemKey = Convert.ToInt32(strs[16]);

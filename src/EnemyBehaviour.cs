@@ -406,8 +406,7 @@ public class EnemyBehaviour : AbstractEntity
 		if(chance) 
 		{
 			_rigidbody.velocity = Vector2.zero;
-			// Magic knock-back sets the velocity directly, while a physical hit adds a force.
-			_rigidbody.velocity = new Vector2(40, 230);
+			_rigidbody.AddForce(new Vector2(40, 230));
 			this.state = eCharState.Chance;
 			StartCoroutine("onChanceStop");
 			return;

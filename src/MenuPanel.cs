@@ -58,8 +58,8 @@ public class MenuPanel : BasePanel {
 		it ["TYPE"] = eComfirmType.YES_NO;
 		it ["MESSAGE"] = SmartLocalization.LanguageManager.Instance.GetTextValue ("text_message_new_game");
 		it ["YES"] = new Action (() => {
-			// Sets endingGame before the story scene loads.
-			GameData.endingGame = 1;
+			// A new game has not reached the ending.
+			GameData.endingGame = 0;
 			MonoSingleton<FadeManager>.instance.LoadLevel ("Story", 1);
 		});
 		it ["NO"] = new Action (() => {

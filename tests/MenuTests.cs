@@ -31,9 +31,15 @@ public class MenuTests : Play
         Assert.Contains("scene Story", seen);
         Assert.Contains("scene IntroGame", seen);
 
+        // a saved game at stage 2: skipping the story, then cancelling the hero choice, it goes on
+        GameData.continueGame = 1;
+        GameData.stageLevel = 2;
         Host.Start();
         seen = Do("wait 4", "click MenuPanel onNewClick", "click ComfirmPopup onYesClick", "wait 2", "click StoryPanel onSkipClick", "wait 2");
         Assert.Contains("scene IntroGame", seen);
+        seen = Do("click IntroGamePanel onGameCancel", "wait 2", "click MenuPanel onContinueClick", "wait 2");
+        Assert.Contains("scene InGame", seen);
+        Assert.Equal(0, GameData.endingGame);
     }
 
     [Fact]

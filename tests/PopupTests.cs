@@ -50,11 +50,14 @@ public class PopupTests : Play
         }
     }
 
+    /// <summary>Each field's own value; the gold ones past the int range.</summary>
+    static long Value(int i) => typeof(GameData).GetProperty(saved[i]).PropertyType == typeof(long) ? 3_000_000_000L + i : i + 2;
+
     [Fact]
     public void CloudSaveThenLoadRestoresEveryFieldOfTheRecord()
     {
         Do("wait 4");
-        SetAll(i => i + 2);
+        SetAll(Value);
         GameData.selectCharacter = "Wizard";
         GameData.setTreasureItem(4);
         Assert.Contains("Game saved.", Do("click MenuPanel onCloudClick", "click CloudSavePopup onSaveClick", "screen"));
@@ -63,7 +66,7 @@ public class PopupTests : Play
         GameData.selectCharacter = "Knight";
         Assert.Contains("Game loaded.", Do("click ComfirmPopup onOkClick", "click CloudSavePopup onLoadClick", "screen"));
         for (int i = 0; i < saved.Length; i++)
-            Assert.True(System.Convert.ToInt64(typeof(GameData).GetProperty(saved[i]).GetValue(null)) == i + 2, saved[i]);
+            Assert.True(System.Convert.ToInt64(typeof(GameData).GetProperty(saved[i]).GetValue(null)) == Value(i), saved[i]);
         Assert.Equal("Wizard", GameData.selectCharacter);
         Assert.NotEqual(-1, GameData.getTreasureItem(4));
     }

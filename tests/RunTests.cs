@@ -188,6 +188,17 @@ public class RunTests : Play
         Do("wait 0.6");
         Assert.All(frozen, m => Assert.True(m.state == eCharState.Move && !m._iceFreeze.activeSelf));
 
+        // a Thunder knock-up is a short hop: the monster comes back down within reach and walks on
+        Host.Start();
+        StartRun();
+        GameData.treasureKnockBack = 300; // every roll knocks up
+        Assert.True(Until(() => Ready(1) && Monster != null, 20));
+        front = Monster;
+        Do("click InGamePanel onSkill01Click");
+        Assert.Equal(eCharState.Chance, front.state);
+        Assert.True(Until(() => front.state == eCharState.Move, 3));
+        Assert.InRange(front.transform.position.y, -1, 1);
+
         // a Wizard whose fireballs fell each monster at once, between two monsters
         Host.Start();
         GameData.pointInt = 10;
