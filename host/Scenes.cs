@@ -7,6 +7,9 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+    /// <summary>Builds every scene's Constants as the free build's scenes hold them.</summary>
+    public static bool Free;
+
     public static void Build(string scene)
     {
         Common();
@@ -33,7 +36,7 @@ public static partial class Scenes
         SoundManager sound = Make.Add<SoundManager>("SoundManager");
         sound.audioBgm = Make.Add<AudioSource>("Bgm", sound.transform);
         sound.audioSfx = Make.Add<AudioSource>("Sfx", sound.transform);
-        Make.Add<Constants>("Constants");
+        Make.Add<Constants>("Constants").isFreeVersion = Free;
         GPGSManager gpgs = Make.Add<GPGSManager>("GPGSManager");
         foreach (FieldInfo id in typeof(GPGS.Leaderboard).GetFields().Where(f => f.Name.StartsWith("achievement_")))
         {

@@ -26,6 +26,7 @@ public abstract class Play : IDisposable
         foreach (var (field, value) in statics) field.SetValue(null, value);
         Application.persistentDataPath = folder;
         UnityEngine.Random.InitState(7);
+        Scenes.Free = false;
         Host.Print = line => output.AppendLine(line);
         Host.Start();
     }

@@ -107,6 +107,20 @@ public class StageTests : Play
     }
 
     [Fact]
+    public void TheFreeBuildHidesTheCloudButtonShowsTheBannerAndAnInterstitialBeforeTheBonusGems()
+    {
+        Scenes.Free = true;
+        Host.Start();
+        string seen = Do("wait 4");
+        Assert.True(seen.LastIndexOf("Ads: banner shown") > seen.LastIndexOf("Ads: banner hidden"));
+        Assert.Null(GameObject.Find("_cloudBtn"));
+
+        GameOver();
+        seen = Do("click GameOverPopup onBonusClick", "screen");
+        Assert.InRange(seen.IndexOf("Ads: interstitial shown and closed"), 0, seen.IndexOf("You got 3 gems!"));
+    }
+
+    [Fact]
     public void PauseFreezesThePlayAndResumesOffersSettingsWithoutLanguageAndQuitsToTheMenu()
     {
         StartRun();
