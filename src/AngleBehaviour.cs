@@ -15,7 +15,7 @@ public class AngleBehaviour : AbstractEntity
 	private float speechTimer = 0.0f;
 	private Vector3 initPos = Vector3.zero;
 
-	int[] coin_count = new int[5];
+	int[] coin_count = new int[10];
 
 	/// <summary>
 	/// The start position is kept so moveFinish can put the creature back there when its path ends.
@@ -92,7 +92,7 @@ public class AngleBehaviour : AbstractEntity
 		string _score_str = rateTotal.ToString();
 		int m_length = _score_str.Length;
 
-		// coin_count holds five slots, so a total of six or more digits overruns the array.
+		// coin_count holds ten slots, as many digits as an int has.
 		for (int ii = 0; ii < m_length; ii++)
 		{
 			if (!int.TryParse(_score_str.Substring(ii, 1), out coin_count[ii]))

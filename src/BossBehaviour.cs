@@ -16,7 +16,7 @@ public class BossBehaviour : AbstractEntity
 	private int aniIndex = 0;
 	private stMonsterData _monsterData;
 
-	int[] coin_count = new int[5];
+	int[] coin_count = new int[10];
 
 	public override void damage(GameObject player, bool chance)
 	{
@@ -27,8 +27,7 @@ public class BossBehaviour : AbstractEntity
 
 		int _value = getTotalDamage(player);
 
-		// The critical value is only shown in the critical popup; the hp loss below uses the plain
-		// damage.
+		// A critical hit is the damage times 1.5, shown in the critical popup and taken from hp.
 		if(isCritical(player))
 		{
 			CameraShake.instance.shake(0.3f);
@@ -40,12 +39,10 @@ public class BossBehaviour : AbstractEntity
 			go.GetComponent<Critical>().initData(transform, _value);				
 		}
 		
-		// Damage is computed again without the multiplier, and this is the amount taken from hp
-		// and shown.
-		int _damageValue = getTotalDamage(player);
+		// The same value, critical or not, is taken from hp and shown.
+		int _damageValue = _value;
 		addLife(-_damageValue);
-		// attacked runs after addLife; if that hit killed the boss, the state it sets overwrites
-		// Dead.
+		// attacked runs after addLife; if that hit killed the boss, it leaves Dead as it is.
 		attacked (chance);
 		
 		GameObject go2 = PoolManager.instance.damagePool.pop();
@@ -278,11 +275,11 @@ public class BossBehaviour : AbstractEntity
 	/// <summary>
 	/// A hit taken during knockback or recoil does not restart it. With chance the boss is launched
 	/// up and back; without it, it slides 0.5 to 0.7 units right, then goes back to Move after 0.3
-	/// s.
+	/// s. A boss that the hit killed stays Dead.
 	/// </summary>
 	void attacked(bool chance)
 	{
-		if (state == eCharState.Damage || state == eCharState.Chance) return;
+		if (state == eCharState.Dead || state == eCharState.Damage || state == eCharState.Chance) return;
 		
 		if (chance)
 		{

@@ -53,16 +53,20 @@ public class CloudManager : MonoSingleton<CloudManager>
 
     void onSaveGame(SavedGameRequestStatus status, ISavedGameMetadata metadata)
     {
+        // A slot that fails to open ends the save as failed, closing the blocking popup.
         if (status != SavedGameRequestStatus.Success)
+        {
+            OnSavedGameWritten(status, metadata);
             return;
+        }
         
         string str = gameDataSave();
         // The encoding must match the one in gameDataRead, or the text will not round-trip.
         byte[] data = System.Text.Encoding.Default.GetBytes(str);
 
-        // The played time written here is the current time of day (14:30 becomes 14h30m).
-        // UseLongestPlaytime compares this value on the next open.
-        saveGame(metadata, data, DateTime.Now.TimeOfDay);
+        // The played time written here is the current date and time, so a later save is always
+        // longer. UseLongestPlaytime compares this value on the next open and keeps the newest.
+        saveGame(metadata, data, new TimeSpan(DateTime.Now.Ticks));
     }
 
     void saveGame(ISavedGameMetadata game, byte[] savedData, TimeSpan totalPlaytime)
@@ -124,8 +128,12 @@ public class CloudManager : MonoSingleton<CloudManager>
 
     void onLoadGame(SavedGameRequestStatus status, ISavedGameMetadata metadata)
     {
+        // A slot that fails to open ends the load as failed, closing the blocking popup.
         if (status != SavedGameRequestStatus.Success)
+        {
+            OnSavedGameDataRead(status, null);
             return;
+        }
 
         ISavedGameClient savedGameClient = PlayGamesPlatform.Instance.SavedGame;
         savedGameClient.ReadBinaryData(metadata, OnSavedGameDataRead);

@@ -6,10 +6,10 @@ public class CreditsPanel : BasePanel {
 	}
 
 	/// <summary>
-	/// Any touch returns to the menu, and it fires again on every frame the touch is held.
+	/// Any touch returns to the menu, once when the finger comes down.
 	/// </summary>
 	void Update(){
-		if(Input.touchCount > 0){
+		if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began){
 			MonoSingleton<SoundManager>.instance.play_sfx("sfx_button_mainClick");
 			MonoSingleton<FadeManager>.instance.LoadLevel("Menu",1);
 		}

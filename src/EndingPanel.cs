@@ -93,14 +93,14 @@ public class EndingPanel : BasePanel {
 
 	/// <summary>
 	/// The first touch swaps the story for the results. The next one shows an interstitial ad and
-	/// then loads the menu, and _loadLevel blocks any further touches.
+	/// then loads the menu, and _loadLevel blocks any further touches. A held touch counts once.
 	/// </summary>
 	void Update(){
 		if(_loadLevel){
 			return;
 		}
 
-		if(Input.touchCount > 0){
+		if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began){
 			MonoSingleton<SoundManager>.instance.play_sfx("sfx_button_mainClick");
 			if(!_checkResult){
 				storyObj.SetActive(false);

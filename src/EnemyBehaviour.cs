@@ -24,7 +24,7 @@ public class EnemyBehaviour : AbstractEntity
 
 	private GameObject _player;
 
-	private int[] coin_count = new int[5];
+	private int[] coin_count = new int[10];
 
 	private float hitPower;
 	
@@ -54,7 +54,7 @@ public class EnemyBehaviour : AbstractEntity
 
 		if(isCritical(player))
 		{
-			criticalDamage(player, hitDamage);
+			criticalDamage(player, hitDamage, chance);
 			return;
 		}
 
@@ -70,7 +70,7 @@ public class EnemyBehaviour : AbstractEntity
 		damagePool.GetComponent<Damage>().initData(transform, hitDamage, false, false);
 	}
 
-	private void criticalDamage(GameObject player, int hitDamage) 
+	private void criticalDamage(GameObject player, int hitDamage, bool chance) 
 	{
 		if(state == eCharState.Dead) return;
 		if(state == eCharState.IceFreeze) return;
@@ -238,7 +238,7 @@ public class EnemyBehaviour : AbstractEntity
 		MonoSingleton<EnemyManager>.instance.enemyDie(this.gameobject());
 
 		this.gameObject.SetActive(false);
-		this._healthbar.gameObject.SetActive(false);
+		if(_healthbar != null) this._healthbar.gameObject.SetActive(false);
 		this._animation.gameObject.SetActive(false);
     }
 
@@ -262,7 +262,7 @@ public class EnemyBehaviour : AbstractEntity
 		string mone = totalMoney.ToString();
 
 		// Each decimal digit becomes a coin group: 352 gives 3 coins of tier 2, 5 of tier 1 and 2
-		// of tier 0. coin_count holds five digits, so 100000 or more overflows it.
+		// of tier 0. coin_count holds ten digits, as many as an int has.
 		int len = mone.Length;
 
 		for(int i = 0; i < len; i++)
@@ -471,7 +471,8 @@ public class EnemyBehaviour : AbstractEntity
 			yield return null;
         }
 
-        this.state = eCharState.Move;
+        // A freeze that came during the knock-back keeps the enemy frozen.
+        if(state == eCharState.Chance) this.state = eCharState.Move;
     }
 
     public void place()

@@ -74,14 +74,15 @@ public class GPGSManager : MonoSingleton<GPGSManager>
 
     public void Login(System.Action<bool> callBack = null)
     {
-        // The callback is replaced even when already signed in, and in that case it is never
-        // called.
+        // The callback is replaced even when already signed in, and in that case it is called
+        // at once with success.
         _loginCallback = callBack;
 
         if (!Social.localUser.authenticated)
         {
             Social.localUser.Authenticate(LoginCallBack);
         }
+        else LoginCallBack(true);
     }
 
     public void LoginCallBack(bool result)
@@ -121,11 +122,12 @@ public class GPGSManager : MonoSingleton<GPGSManager>
     {
         if (!Social.localUser.authenticated) return;
 
-        // The id is recorded and saved whatever success says, so a failed report is not retried
-        // later.
+        // The id is recorded before the report so it is sent once; a failed report drops it again,
+        // so it is retried later.
+        _unlockList.Add(id);
         Social.ReportProgress(id, 100.0f, (bool success) =>
         {
-            _unlockList.Add(id);
+            if (!success) _unlockList.Remove(id);
             savePrefs();
         });
     }

@@ -19,7 +19,7 @@ public class GameOverPopup : BasePopup
     {
         bonusFailed = false;
 
-        bonusFailed = false;
+        interstitial = false;
       
       
     }

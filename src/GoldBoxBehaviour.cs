@@ -8,7 +8,7 @@ public class GoldBoxBehaviour : AbstractEntity
 {
     public Transform _shadow;
 	
-	private int[] coin_count = new int[5];
+	private int[] coin_count = new int[10];
 
 	public override void damage(GameObject player, bool chance) 
 	{

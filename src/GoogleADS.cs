@@ -106,6 +106,8 @@ public class GoogleADS : MonoSingleton<GoogleADS>
 	public void HandleInterstitialClosed(object sender, System.EventArgs args)
 	{
 		print("HandleInterstitialClosed event received");
+		// A shown interstitial is used up; the next one is loaded at once.
+		loadInterstitial();
 		if(interstitialCallback != null)
 		{
 			interstitialCallback();

@@ -7,7 +7,7 @@ public class ObjectBehaviour : AbstractEntity
 {
     public Transform _shadow;
 
-	private int[] coin_count = new int[5];
+	private int[] coin_count = new int[10];
 
 	/// <summary>
 	/// Hits only freeze the prop's physics; it breaks by contact alone.
@@ -23,6 +23,8 @@ public class ObjectBehaviour : AbstractEntity
 
         if(transform.position.x < -4.0f)
         {
+            // A broken prop is reported, and pooled, by hide.
+            if(state == eCharState.Dead) { hide(); return; }
             MonoSingleton<PoolManager>.instance.objectPool.push(gameobject());
             gameobject().SetActive(false);
             return;

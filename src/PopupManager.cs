@@ -31,15 +31,15 @@ public class PopupManager : MonoSingleton<PopupManager>
 		if(CheckShow(popupName))
 			return;
 
-		for(int i = 0; i < popupList.Count; i++)
-		{
-			popupList[i].gameObject.SetActive(false);
-		}
-
 		BasePopup popup = CreatePopup(popupName);
 		
 		if(popup == null) 
 			return;
+
+		for(int i = 0; i < popupList.Count; i++)
+		{
+			popupList[i].gameObject.SetActive(false);
+		}
 
 		// onCreate runs before the popup is listed, so a name check during onCreate does not see
 		// it yet.

@@ -28,6 +28,7 @@ public class SkillButton : MonoBehaviour
         {
             resetCoolTime();
         }
+        else leftTime = 0f;
     }
 
     void Update()
@@ -35,10 +36,10 @@ public class SkillButton : MonoBehaviour
         if (leftTime > 0f)
         {
             leftTime -= Time.deltaTime;
-            if (leftTime < 0f)
+            if (leftTime <= 0f)
             {
                 leftTime = 0f;
-                // The button is enabled again only on the frame the timer goes below zero.
+                // The button is enabled again only on the frame the timer reaches zero.
                 button.enabled = true;
             }
 

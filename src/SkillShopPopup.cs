@@ -104,7 +104,7 @@ public class SkillShopPopup : BasePopup
         }
         else
         {
-            _txtInfo.text = LanguageManager.Instance.GetTextValue(skillData.nameId);
+            _txtInfo.text = string.Empty;
         }
 
         // Stores the skill id, not the grid index, so the equip handlers can pass it straight to
@@ -128,6 +128,7 @@ public class SkillShopPopup : BasePopup
 
         GameData.equipSkill01 = selectSlot;
         var skillType = skillData.skillType.ToString();
+        _equipSlot01.icon.gameObject.SetActive(true);
         _equipSlot01.icon.sprite = ResourceUtils.SkillImageLoad(skillType);
     }
 
@@ -147,6 +148,7 @@ public class SkillShopPopup : BasePopup
 
         GameData.equipSkill02 = selectSlot;
         var skillType = skillData.skillType.ToString();
+        _equipSlot02.icon.gameObject.SetActive(true);
         _equipSlot02.icon.sprite = ResourceUtils.SkillImageLoad(skillType);
 
     }

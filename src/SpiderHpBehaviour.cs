@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class SpiderHpBehaviour : AbstractEntity
 {
-	private int[] coin_count = new int[5];
+	private int[] coin_count = new int[10];
 
 	public float aniSpeed = 1.0f;
 	

@@ -12,7 +12,7 @@ public class SpiderMpBehaviour : AbstractEntity
 	/// <summary>
 	/// One slot per decimal digit of the dropped money total, so a total needs at most five digits.
 	/// </summary>
-	private int[] coin_count = new int[5];
+	private int[] coin_count = new int[10];
 	
 	/// <summary>
 	/// The boss flag is ignored; the drop chances here are percent values read by the controller's

@@ -1,4 +1,4 @@
-// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): banners and interstitials that load at once; an interstitial shows and closes at once.
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): banners and interstitials that load at once; an interstitial shows and closes at once, once per load.
 using System;
 using UnityEngine;
 
@@ -41,6 +41,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             if (!loaded) return;
+            loaded = false; // an interstitial shows once
             Debug.Log("Ads: interstitial shown and closed");
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }

@@ -1,4 +1,4 @@
-// Stand-in for the Google Play Games plugin: local sign-in, recorded achievements and scores, saved games kept in files under persistentDataPath.
+// Stand-in for the Google Play Games plugin: local sign-in, recorded achievements and scores, saved games kept in files under persistentDataPath; Offline (set by tests) fails opens and reports.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,13 +62,14 @@ namespace GooglePlayGames
 
         static PlayGamesPlatform instance;
         public static bool DebugLogEnabled;
+        public static bool Offline; // no network: opening a saved game times out and reports fail
         public static readonly Dictionary<string, double> Achievements = new Dictionary<string, double>();
         public static readonly Dictionary<string, long> Scores = new Dictionary<string, long>(); // best score per leaderboard
         bool signedIn;
 
         static PlayGamesPlatform()
         {
-            Engine.OnReset += () => { instance = null; DebugLogEnabled = false; Achievements.Clear(); Scores.Clear(); };
+            Engine.OnReset += () => { instance = null; DebugLogEnabled = false; Offline = false; Achievements.Clear(); Scores.Clear(); };
         }
 
         public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
@@ -94,9 +95,9 @@ namespace GooglePlayGames
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            if (signedIn) Achievements[achievementID] = Math.Max(progress, Achievements.TryGetValue(achievementID, out double p) ? p : 0);
-            Debug.Log("PlayGames: achievement " + achievementID + " " + progress + (signedIn ? "" : " (not signed in)"));
-            if (callback != null) callback(signedIn);
+            if (signedIn && !Offline) Achievements[achievementID] = Math.Max(progress, Achievements.TryGetValue(achievementID, out double p) ? p : 0);
+            Debug.Log("PlayGames: achievement " + achievementID + " " + progress + (!signedIn ? " (not signed in)" : Offline ? " (offline)" : ""));
+            if (callback != null) callback(signedIn && !Offline);
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)
@@ -117,6 +118,7 @@ namespace GooglePlayGames
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy strategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
             if (!signedIn) callback(SavedGameRequestStatus.AuthenticationError, null);
+            else if (Offline) callback(SavedGameRequestStatus.TimeoutError, null);
             else if (string.IsNullOrEmpty(filename)) callback(SavedGameRequestStatus.BadInputError, null);
             else callback(SavedGameRequestStatus.Success, new Metadata { Filename = filename });
         }

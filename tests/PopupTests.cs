@@ -69,6 +69,13 @@ public class PopupTests : Play
             Assert.True(System.Convert.ToInt64(typeof(GameData).GetProperty(saved[i]).GetValue(null)) == Value(i), saved[i]);
         Assert.Equal("Wizard", GameData.selectCharacter);
         Assert.NotEqual(-1, GameData.getTreasureItem(4));
+
+        // with no network the slot does not open: the wait popup closes and the failure is told
+        GooglePlayGames.PlayGamesPlatform.Offline = true;
+        Assert.Contains("Message: Save failed.", Do("click ComfirmPopup onOkClick", "click CloudSavePopup onSaveClick", "screen"));
+        Assert.False(PopupManager.instance.CheckShow("GameStopPopup"));
+        Assert.Contains("Message: Load failed.", Do("click ComfirmPopup onOkClick", "click CloudSavePopup onLoadClick", "screen"));
+        Assert.False(PopupManager.instance.CheckShow("GameStopPopup"));
     }
 
     [Fact]
@@ -91,5 +98,14 @@ public class PopupTests : Play
         Assert.Single(output.ToString().Split('\n'), line => line.Contains("achievement " + id));
         Assert.DoesNotContain("achievement " + GPGS.Leaderboard.achievement_monster_kill_50, output.ToString());
         Assert.Contains(id, PlayerPrefs.GetString(PrefsKey.unlockAchievement));
+
+        // a report that fails is not kept as sent, so the next count sends it again
+        string fifty = GPGS.Leaderboard.achievement_monster_kill_50;
+        GooglePlayGames.PlayGamesPlatform.Offline = true;
+        GameData.monsterDead = 50;
+        Assert.DoesNotContain(fifty, PlayerPrefs.GetString(PrefsKey.unlockAchievement));
+        GooglePlayGames.PlayGamesPlatform.Offline = false;
+        GameData.monsterDead = 51;
+        Assert.Contains(fifty, PlayerPrefs.GetString(PrefsKey.unlockAchievement));
     }
 }

@@ -54,7 +54,7 @@ public class RunTests : Play
         GameData.setTreasureItem(8);
         GameData.equipTreasure01 = 8;
         GameData.monsterLevel = 2; // past the first level's review question
-        UnityEngine.Random.InitState(5); // a seed that brings the gold box on its first chance
+        UnityEngine.Random.InitState(6); // a seed that brings the gold box on its first chance
         StartRun();
         Assert.True(Until(() => All<ObjectBehaviour>("DarkPot").Concat(All<ObjectBehaviour>("GrayPot")).Any(), 20));
         ObjectBehaviour pot = All<ObjectBehaviour>("DarkPot").Concat(All<ObjectBehaviour>("GrayPot")).First();
@@ -75,6 +75,9 @@ public class RunTests : Play
         Assert.Contains("NotifyText: You need a key", Do("touch GoldBox", "screen"));
         Assert.Equal(eCharState.Move, box.state);
         Assert.Equal(0, GameData.totalItemKey);
+        // the broken pot counts as opened once it has scrolled off
+        Assert.True(Until(() => !pot.gameObject.activeSelf, 60));
+        Assert.Equal(1, GameData.objectOpen);
 
         Host.Start();
         GameData.totalItemKey = 1;
@@ -198,6 +201,13 @@ public class RunTests : Play
         Assert.Equal(eCharState.Chance, front.state);
         Assert.True(Until(() => front.state == eCharState.Move, 3));
         Assert.InRange(front.transform.position.y, -1, 1);
+        // a monster frozen while knocked up stays frozen until the ice ends
+        Assert.True(Until(() => Ready(1) && Ready(2) && Monster != null, 30));
+        front = Monster;
+        Do("click InGamePanel onSkill01Click", "click InGamePanel onSkill02Click");
+        Assert.Equal(eCharState.IceFreeze, front.state);
+        Do("wait 2");
+        Assert.Equal(eCharState.IceFreeze, front.state);
 
         // a Wizard whose fireballs fell each monster at once, between two monsters
         Host.Start();
@@ -316,6 +326,21 @@ public class RunTests : Play
         Assert.Contains(blows, b => b > 20);
         // the Knight's def is 12 (6 + armour 6), the monster adds 0 to 4
         Assert.All(hurts, h => Assert.InRange(h, 6, 10));
+
+        // every blow a critical: a knock-up still needs its own roll, and the boss (def 4) loses 1.5 times too
+        Host.Start();
+        GameData.stageLevel = 1;
+        GameData.pointDex = 100;
+        StartRun();
+        Assert.True(Until(() => Monster != null && Monster.state == eCharState.Damage, 30, "0.0167"));
+        Host.Start();
+        GameData.monsterLevel = 5;
+        StartRun();
+        Assert.True(Until(() => All<BossBehaviour>("Monster").Any(), 30));
+        BossBehaviour boss = All<BossBehaviour>("Monster")[0];
+        int bossHp = boss.hp;
+        Assert.True(Until(() => boss.hp < bossHp, 30, "0.0167"));
+        Assert.InRange(bossHp - boss.hp, 27, 28);
     }
 
     [Fact]

@@ -34,9 +34,16 @@ public class StageTests : Play
         GameData.monsterLevel = 5;
         Strong();
         StartRun();
+        GameData.treasureGoldRate = 99900; // the boss's 300 gold a thousandfold: six digits of coins
         Assert.Equal(-1, GameData.getTreasureItem(3));
         for (int i = 0; i < 20 && GameObject.Find("BossBanner") == null; i++) Do("wait 1");
         Assert.Contains("BossBannerText: BOSS", Screen());
+        System.Func<BossBehaviour> find = () => Engine.Objects().Select(g => g.GetComponent<BossBehaviour>()).FirstOrDefault(c => c != null);
+        for (int i = 0; i < 100 && find() == null; i++) Do("wait 0.05");
+        BossBehaviour boss = find();
+        for (int i = 0; i < 200 && GameData.bossDead == 0; i++) Do("wait 0.05");
+        Do("wait 1");
+        Assert.Equal(eCharState.Dead, boss.state);
         Until("scene InGame", 20);
         Assert.Contains("DUNGEON 2", Screen());
         Assert.Equal(2, GameData.stageLevel);
@@ -66,7 +73,13 @@ public class StageTests : Play
         string seen = Do("wait 13", "screen");
         Assert.Contains("Story: The hero won the day.", seen);
         Assert.Contains("ResultText: Score: " + GameData.curGameScore + " /  / Deaths: 0 / Monsters defeated: " + GameData.monsterDead + " / Bosses defeated: 1", seen);
-        Assert.DoesNotContain("Story:", Do("tap", "screen"));
+        // a touch held down shows the results once and stays there
+        Input.SetTouch(Vector2.zero);
+        seen = Do("wait 0.0167");
+        for (int i = 0; i < 30; i++) { Input.SetTouch(Vector2.zero, TouchPhase.Stationary); seen += Do("wait 0.0167"); }
+        seen += Do("wait 2", "screen");
+        Assert.DoesNotContain("Story:", seen);
+        Assert.DoesNotContain("scene Menu", seen);
         Assert.Contains("scene Menu", Do("tap", "wait 2"));
         Assert.Equal(3, GameData.stageLevel);
 
@@ -118,6 +131,7 @@ public class StageTests : Play
         GameOver();
         seen = Do("click GameOverPopup onBonusClick", "screen");
         Assert.InRange(seen.IndexOf("Ads: interstitial shown and closed"), 0, seen.IndexOf("You got 3 gems!"));
+        Assert.Contains("Ads: interstitial shown and closed", Do("click ComfirmPopup onOkClick", "click GameOverPopup onGameEndClick", "wait 2"));
     }
 
     [Fact]
