@@ -188,6 +188,9 @@ public class StageTests : Play
         Assert.Equal(4, GameData.upgradeSword);
         Assert.DoesNotContain("popup", Do("click ItemUpgradePopup onSlotClick Sword", "click ItemUpgradePopup onUpgradeClick"));
         Assert.Equal(4, GameData.upgradeSword);
+        // the top-level slot chosen after another, or first after opening, offers nothing to buy
+        Assert.DoesNotContain("popup", Do("click ItemUpgradePopup onSlotClick Shield", "click ItemUpgradePopup onSlotClick Sword", "click ItemUpgradePopup onUpgradeClick"));
+        Do("click ItemUpgradePopup onClose", "click GameShopPopup onItemClick", "click ItemUpgradePopup onSlotClick Sword", "wait 1");
         GameData.money = 149;
         Assert.Contains("Message: Not enough gold.", Do("click ItemUpgradePopup onSlotClick Shield", "click ItemUpgradePopup onUpgradeClick", "screen"));
         Assert.Equal(1, GameData.upgradeShield);
