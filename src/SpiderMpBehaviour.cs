@@ -10,7 +10,7 @@ public class SpiderMpBehaviour : AbstractEntity
 	private int touchCount = 0;
 	
 	/// <summary>
-	/// One slot per decimal digit of the dropped money total, so a total needs at most five digits.
+	/// One slot per decimal digit of the dropped money total, ten for the digits of any int.
 	/// </summary>
 	private int[] coin_count = new int[10];
 	

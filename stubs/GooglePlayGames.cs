@@ -95,9 +95,10 @@ namespace GooglePlayGames
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            if (signedIn && !Offline) Achievements[achievementID] = Math.Max(progress, Achievements.TryGetValue(achievementID, out double p) ? p : 0);
+            bool reported = signedIn && !Offline;
+            if (reported) Achievements[achievementID] = Math.Max(progress, Achievements.TryGetValue(achievementID, out double p) ? p : 0);
             Debug.Log("PlayGames: achievement " + achievementID + " " + progress + (!signedIn ? " (not signed in)" : Offline ? " (offline)" : ""));
-            if (callback != null) callback(signedIn && !Offline);
+            if (callback != null) callback(reported);
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)

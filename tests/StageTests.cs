@@ -38,9 +38,8 @@ public class StageTests : Play
         Assert.Equal(-1, GameData.getTreasureItem(3));
         for (int i = 0; i < 20 && GameObject.Find("BossBanner") == null; i++) Do("wait 1");
         Assert.Contains("BossBannerText: BOSS", Screen());
-        System.Func<BossBehaviour> find = () => Engine.Objects().Select(g => g.GetComponent<BossBehaviour>()).FirstOrDefault(c => c != null);
-        for (int i = 0; i < 100 && find() == null; i++) Do("wait 0.05");
-        BossBehaviour boss = find();
+        for (int i = 0; i < 100 && Object.FindObjectOfType<BossBehaviour>() == null; i++) Do("wait 0.05");
+        BossBehaviour boss = Object.FindObjectOfType<BossBehaviour>();
         for (int i = 0; i < 200 && GameData.bossDead == 0; i++) Do("wait 0.05");
         Do("wait 1");
         Assert.Equal(eCharState.Dead, boss.state);
