@@ -22,11 +22,11 @@ public class BossEffect : MonoBehaviour
         // 0.5 + 2 + 0.5 seconds.
         LeanTween.moveLocalX(_bossObj, 0f, 0.5f).setEase(LeanTweenType.easeSpring).setOnComplete(() =>
         {
-            StartCoroutine("efectFinish");
+            StartCoroutine("effectFinish");
         });
     }
 
-    IEnumerator efectFinish()
+    IEnumerator effectFinish()
     {
         yield return new WaitForSeconds(2f);
 

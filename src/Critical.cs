@@ -12,7 +12,7 @@ public class Critical : MonoBehaviour
     public Animator _animator;
     public Rigidbody2D _rigidbody;
 
-    public void initData(Transform target, int dmg, bool cirtical = false)
+    public void initData(Transform target, int dmg, bool critical = false)
     {
         Vector3 screenPos = Camera.main.WorldToScreenPoint(target.position);
         screenPos.Set(screenPos.x, screenPos.y + 50f, screenPos.z);

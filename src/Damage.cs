@@ -12,7 +12,7 @@ public class Damage : MonoBehaviour
 
     Color _color;
 
-    public void initData(Transform target, int dmg, bool cirtical = false, bool player = false)
+    public void initData(Transform target, int dmg, bool critical = false, bool player = false)
     {
         gameObject.SetActive(true);
 
@@ -23,8 +23,8 @@ public class Damage : MonoBehaviour
         transform.position = screenPos;
         transform.localScale = new Vector3(1f, 1f, 1f);
 
-        _damage.text = getText(cirtical, dmg);
-        _color = getColor(cirtical);
+        _damage.text = getText(critical, dmg);
+        _color = getColor(critical);
     }
 
     public void onEffectFinish()
@@ -43,18 +43,18 @@ public class Damage : MonoBehaviour
         });
     }
 
-    string getText(bool cirtical, int dmg)
+    string getText(bool critical, int dmg)
     {
-        if (cirtical)
+        if (critical)
         {
             return string.Format("CRITICAL\n {0}", dmg.ToString());
         }
         return dmg.ToString();
     }
 
-    Color getColor(bool cirtical)
+    Color getColor(bool critical)
     {
-        if (cirtical)
+        if (critical)
         {
             return new Color32(255, 174,  0, 255);
         }

@@ -457,7 +457,7 @@ public class EnemyBehaviour : AbstractEntity
 		
 		if(GameData.getTutorial(eTutorialID.Touch) == 0)
 		{
-			MonoSingleton<TutorialManager>.instance.showToturial(eTutorialID.Touch, ()=>{
+			MonoSingleton<TutorialManager>.instance.showTutorial(eTutorialID.Touch, ()=>{
 				
 			});
 		}

@@ -351,9 +351,9 @@ public class GameManager : MonoSingleton<GameManager> {
 	public List<GameObject> getSkillTargets(eSkillType skillType)
 	{
 		List<GameObject> targetList = new List<GameObject> ();
-		GameObject[] enmeyList = GameObject.FindGameObjectsWithTag ("Enemy");
-		for (int i = 0; i < enmeyList.Length; i++) {
-			Transform enemy = enmeyList[i].transform;
+		GameObject[] enemyList = GameObject.FindGameObjectsWithTag ("Enemy");
+		for (int i = 0; i < enemyList.Length; i++) {
+			Transform enemy = enemyList[i].transform;
 			
 			// Only objects named exactly "Monster" count, so other enemy-tagged objects are never
 			// targeted.
@@ -364,10 +364,10 @@ public class GameManager : MonoSingleton<GameManager> {
 				continue;
 			
 			// State value 0 is treated as dead.
-			if( (int)enmeyList[i].GetComponent<AbstractEntity>().state == 0 ) //Dead
+			if( (int)enemyList[i].GetComponent<AbstractEntity>().state == 0 ) //Dead
 				continue;
 			
-			targetList.Add ( enmeyList[i].gameObject );
+			targetList.Add ( enemyList[i].gameObject );
 		}
 
 		// Returns null rather than an empty list when nothing qualifies, so callers must check for
@@ -422,7 +422,7 @@ public class GameManager : MonoSingleton<GameManager> {
 		// Input is blocked for one second after the tutorial shows so a tap cannot dismiss it at
 		// once.
 		InputManager.instance.banInput = true;
-		TutorialManager.instance.showToturial (id, null);
+		TutorialManager.instance.showTutorial (id, null);
 		yield return new WaitForSeconds (1.0f);
 		InputManager.instance.banInput = false;
 	}

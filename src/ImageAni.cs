@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class ImageAni : MonoBehaviour {
 
     public Image _renderer;
-    private float _dealyTimer;
+    private float _delayTimer;
     private int _aniIndex;
 
     public float _aniSpeed = 1f;
@@ -23,16 +23,16 @@ public class ImageAni : MonoBehaviour {
 
     void Update()
     {
-        if(_dealyTimer <= 0f)
+        if(_delayTimer <= 0f)
         {
             // The first frame is shown on the very first Update, because the timer starts at 0. An
             // empty list throws here.
             _renderer.sprite = _images[_aniIndex++];
-            _dealyTimer = _aniSpeed;
+            _delayTimer = _aniSpeed;
         }
         else
         {
-            _dealyTimer -= Time.deltaTime;
+            _delayTimer -= Time.deltaTime;
         }
 
         if(_aniIndex >= _images.Count)

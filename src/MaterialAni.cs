@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class MaterialAni : MonoBehaviour {
 
     public MeshRenderer _renderer;
-    private float _dealyTimer;
+    private float _delayTimer;
     private int _aniIndex;
 
     public float _aniSpeed = 1f;
@@ -22,16 +22,16 @@ public class MaterialAni : MonoBehaviour {
 
     void Update()
     {
-        if(_dealyTimer <= 0f)
+        if(_delayTimer <= 0f)
         {
             // Reading .material gives this renderer its own material instance, so other objects
             // sharing the material are unaffected.
             _renderer.material.mainTexture = _images[_aniIndex++];
-            _dealyTimer = _aniSpeed;
+            _delayTimer = _aniSpeed;
         }
         else
         {
-            _dealyTimer -= Time.deltaTime;
+            _delayTimer -= Time.deltaTime;
         }
 
         if(_aniIndex >= _images.Count)

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class ObjectAni : MonoBehaviour {
 
     public SpriteRenderer _renderer;
-    private float _dealyTimer;
+    private float _delayTimer;
     private int _aniIndex;
 
     public float _aniSpeed = 1f;
@@ -23,15 +23,15 @@ public class ObjectAni : MonoBehaviour {
 
     void Update()
     {
-        if(_dealyTimer <= 0f)
+        if(_delayTimer <= 0f)
         {
             // The first frame appears at once because the timer starts at 0.
             _renderer.sprite = _images[_aniIndex++];
-            _dealyTimer = _aniSpeed;
+            _delayTimer = _aniSpeed;
         }
         else
         {
-            _dealyTimer -= Time.deltaTime;
+            _delayTimer -= Time.deltaTime;
         }
 
         if(_aniIndex >= _images.Count)

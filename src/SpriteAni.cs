@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class SpriteAni : MonoBehaviour {
 
     public SpriteRenderer _renderer;
-    private float _dealyTimer;
+    private float _delayTimer;
     private int _aniIndex;
 
     public float _aniSpeed = 1f;
@@ -22,15 +22,15 @@ public class SpriteAni : MonoBehaviour {
 
     void Update()
     {
-        if(_dealyTimer <= 0f)
+        if(_delayTimer <= 0f)
         {
             // Shows a frame as soon as the timer reaches zero. An empty _images list throws.
             _renderer.sprite = _images[_aniIndex++];
-            _dealyTimer = _aniSpeed;
+            _delayTimer = _aniSpeed;
         }
         else
         {
-            _dealyTimer -= Time.deltaTime;
+            _delayTimer -= Time.deltaTime;
         }
 
         if(_aniIndex >= _images.Count)

@@ -23,7 +23,7 @@ public class StatPoint : MonoBehaviour
             _gaugeList[ i ].SetActive( true );
 
         _onCallback = onCallback;
-        _data       = MonoSingleton<TableManager>.instance.getAttriuteData( (int)_type );
+        _data       = MonoSingleton<TableManager>.instance.getAttributeData( (int)_type );
         _dia.text   = string.Format( "{0}", getUpgradeCost().ToString() );
     }
 

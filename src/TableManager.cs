@@ -67,7 +67,7 @@ public class TableManager : MonoSingleton<TableManager>
 		return speechTable.getData (itemID);
 	}
 
-	public AttributeData getAttriuteData(int itemID)
+	public AttributeData getAttributeData(int itemID)
 	{
 		return attributeTable.getData (itemID);
 	}

@@ -48,7 +48,7 @@ public class TutorialManager : MonoSingleton<TutorialManager> {
 	/// Shows a tutorial's steps one at a time. Does nothing while another tutorial runs, once the
 	/// id is marked seen (1), or when no steps are listed.
 	/// </summary>
-	public void showToturial(eTutorialID id,Action callBack = null){
+	public void showTutorial(eTutorialID id,Action callBack = null){
 		if(isTutorial){
 			return;
 		}
