@@ -42,10 +42,10 @@ public class ComfirmPopup : BasePopup
 		}
 		if (it.Contains("TYPE"))
 		{
-			eComfirmType eComfirmType = (eComfirmType)it["TYPE"];
+			eComfirmType type = (eComfirmType)it["TYPE"];
 			// Any TYPE other than YES_NO falls back to OK only; without a TYPE key the buttons
 			// keep their prior active state.
-			if (eComfirmType == eComfirmType.YES_NO)
+			if (type == eComfirmType.YES_NO)
 			{
 				_yes.SetActive(true);
 				_no.SetActive(true);

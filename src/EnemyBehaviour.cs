@@ -65,9 +65,9 @@ public class EnemyBehaviour : AbstractEntity
 
 		setRimColor(Color.red);
 
-		GameObject damagePool = MonoSingleton<PoolManager>.instance.damagePool.pop();
-		damagePool.SetActive(true);
-		damagePool.GetComponent<Damage>().initData(transform, hitDamage, false, false);
+		GameObject damageObj = MonoSingleton<PoolManager>.instance.damagePool.pop();
+		damageObj.SetActive(true);
+		damageObj.GetComponent<Damage>().initData(transform, hitDamage, false, false);
 	}
 
 	private void criticalDamage(GameObject player, int hitDamage, bool chance) 
@@ -76,15 +76,15 @@ public class EnemyBehaviour : AbstractEntity
 		if(state == eCharState.IceFreeze) return;
 
 		// Truncated toward zero, e.g. 7 becomes 10; the popup below shows the unscaled 7.
-		var dex = (int)(hitDamage * 1.5f);
-		addLife(-dex);
+		var critical = (int)(hitDamage * 1.5f);
+		addLife(-critical);
 		attacked(chance);
 
 		setRimColor(Color.red);
 		
-		GameObject criticalPool = MonoSingleton<PoolManager>.instance.criticalPool.pop();
-		criticalPool.SetActive(true);
-		criticalPool.GetComponent<Critical>().initData(transform, hitDamage, false);
+		GameObject criticalObj = MonoSingleton<PoolManager>.instance.criticalPool.pop();
+		criticalObj.SetActive(true);
+		criticalObj.GetComponent<Critical>().initData(transform, hitDamage, false);
 
 		MonoSingleton<CameraShake>.instance.shake(0.2f);
 		MonoSingleton<GameManager>.instance.showVibrate();
@@ -104,9 +104,9 @@ public class EnemyBehaviour : AbstractEntity
 
 		setRimColor(Color.red);
 		
-		GameObject damagePool = MonoSingleton<PoolManager>.instance.damagePool.pop();
-		damagePool.SetActive(true);
-		damagePool.GetComponent<Damage>().initData(transform, hitDamage, false, false);
+		GameObject damageObj = MonoSingleton<PoolManager>.instance.damagePool.pop();
+		damageObj.SetActive(true);
+		damageObj.GetComponent<Damage>().initData(transform, hitDamage, false, false);
 	}
     
 	protected virtual void move()
@@ -259,23 +259,23 @@ public class EnemyBehaviour : AbstractEntity
 		
 		int totalMoney = player.getTotalMoney(this);
 
-		string mone = totalMoney.ToString();
+		string moneyText = totalMoney.ToString();
 
 		// Each decimal digit becomes a coin group: 352 gives 3 coins of tier 2, 5 of tier 1 and 2
 		// of tier 0. coin_count holds ten digits, as many as an int has.
-		int len = mone.Length;
+		int len = moneyText.Length;
 
 		for(int i = 0; i < len; i++)
 		{
-			if(int.TryParse(mone[i].ToString(), out coin_count[i]))
+			if(int.TryParse(moneyText[i].ToString(), out coin_count[i]))
 			{
 				
 			}
 
 			for(int j = 0; j < coin_count[i]; j++)
 			{
-				GameObject moneyPool = MonoSingleton<PoolManager>.instance.moneyPool.pop();
-				moneyPool.GetComponent<ItemMoney>().initData(transform, (len - 1) - i, i);
+				GameObject moneyObj = MonoSingleton<PoolManager>.instance.moneyPool.pop();
+				moneyObj.GetComponent<ItemMoney>().initData(transform, (len - 1) - i, i);
 			}
 		}
 
@@ -291,8 +291,8 @@ public class EnemyBehaviour : AbstractEntity
 
 		if(!MonoSingleton<GameManager>.instance.checkRandom(rate)) return;
 
-        GameObject diaPool = MonoSingleton<PoolManager>.instance.diaPool.pop();
-        diaPool.GetComponent<ItemDia>().initData(transform);
+        GameObject diaObj = MonoSingleton<PoolManager>.instance.diaPool.pop();
+        diaObj.GetComponent<ItemDia>().initData(transform);
 	}
 	
 	// 키 아이템.
@@ -304,8 +304,8 @@ public class EnemyBehaviour : AbstractEntity
 
 		if(!MonoSingleton<GameManager>.instance.checkRandom(rate)) return;
 
-        GameObject keyPool = MonoSingleton<PoolManager>.instance.keyPool.pop();
-        keyPool.GetComponent<ItemKey>().initData(transform);
+        GameObject keyObj = MonoSingleton<PoolManager>.instance.keyPool.pop();
+        keyObj.GetComponent<ItemKey>().initData(transform);
 	}
 	
 	// HP 아이템.
@@ -317,8 +317,8 @@ public class EnemyBehaviour : AbstractEntity
 
 		if(!MonoSingleton<GameManager>.instance.checkRandom(rate)) return;
 
-        GameObject hpPool = MonoSingleton<PoolManager>.instance.hpPool.pop();
-        hpPool.GetComponent<ItemHp>().initData(transform);
+        GameObject hpObj = MonoSingleton<PoolManager>.instance.hpPool.pop();
+        hpObj.GetComponent<ItemHp>().initData(transform);
 	}
 	
 	// MP 아이템.
@@ -330,8 +330,8 @@ public class EnemyBehaviour : AbstractEntity
 
 		if(!MonoSingleton<GameManager>.instance.checkRandom(rate)) return;
 
-        GameObject mpPool = MonoSingleton<PoolManager>.instance.mpPool.pop();
-        mpPool.GetComponent<ItemMp>().initData(transform);
+        GameObject mpObj = MonoSingleton<PoolManager>.instance.mpPool.pop();
+        mpObj.GetComponent<ItemMp>().initData(transform);
 	}
 
 	// 헬스바 보여짐 처리.

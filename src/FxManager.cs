@@ -132,13 +132,13 @@ public class FxManager : MonoSingleton<FxManager>
     {       
         return new ObjectPool<GameObject>(count, () =>
         {
-            GameObject pool = Instantiate(obj) as GameObject;
-            pool.transform.parent = _parent;
+            GameObject fxObj = Instantiate(obj) as GameObject;
+            fxObj.transform.parent = _parent;
             // Activating once and then deactivating lets components run their first-activation
             // setup at creation time rather than at first play.
-            pool.SetActive(true);
-            pool.SetActive(false);
-            return pool;
+            fxObj.SetActive(true);
+            fxObj.SetActive(false);
+            return fxObj;
         });
     }
     

@@ -95,20 +95,20 @@ public class InGamePanel : BasePanel {
 	void initTreasure(){
 		// -1 means the treasure slot is empty.
 		if(GameData.equipTreasure01 != -1){
-			TreasureData a = MonoSingleton<TableManager>.instance.getTreasureData(GameData.equipTreasure01);
-			treasureSlot[0].icon.sprite = ResourceUtils.TreasureImageLoad(a.sprite);
+			TreasureData data = MonoSingleton<TableManager>.instance.getTreasureData(GameData.equipTreasure01);
+			treasureSlot[0].icon.sprite = ResourceUtils.TreasureImageLoad(data.sprite);
 			treasureSlot[0].obj.SetActive(true);
 		}
 		
 		if(GameData.equipTreasure02 != -1){
-			TreasureData a = MonoSingleton<TableManager>.instance.getTreasureData(GameData.equipTreasure02);
-			treasureSlot[1].icon.sprite = ResourceUtils.TreasureImageLoad(a.sprite);
+			TreasureData data = MonoSingleton<TableManager>.instance.getTreasureData(GameData.equipTreasure02);
+			treasureSlot[1].icon.sprite = ResourceUtils.TreasureImageLoad(data.sprite);
 			treasureSlot[1].obj.SetActive(true);
 		}
 		
 		if(GameData.equipTreasure03 != -1){
-			TreasureData a = MonoSingleton<TableManager>.instance.getTreasureData(GameData.equipTreasure03);
-			treasureSlot[2].icon.sprite = ResourceUtils.TreasureImageLoad(a.sprite);
+			TreasureData data = MonoSingleton<TableManager>.instance.getTreasureData(GameData.equipTreasure03);
+			treasureSlot[2].icon.sprite = ResourceUtils.TreasureImageLoad(data.sprite);
 			treasureSlot[2].obj.SetActive(true);
 		}
 	}

@@ -89,14 +89,14 @@ public class IntroGamePanel : BasePanel {
 	void setCharacter(int index){
 		disableCharacter ();
 		// Character table ids start at 1, while list indexes start at 0.
-		CharacterData a = MonoSingleton<TableManager>.instance.getCharacterData (index + 1);
-		_selectCharacter = a.type.ToString ();
-		_gaugeStr.init ((float)a.str, 100);
-		_gaugeDex.init ((float)a.dex, 100);
-		_gaugeInt.init ((float)a.inte, 100);
-		_gaugeDef.init ((float)a.def, 100);
+		CharacterData data = MonoSingleton<TableManager>.instance.getCharacterData (index + 1);
+		_selectCharacter = data.type.ToString ();
+		_gaugeStr.init ((float)data.str, 100);
+		_gaugeDex.init ((float)data.dex, 100);
+		_gaugeInt.init ((float)data.inte, 100);
+		_gaugeDef.init ((float)data.def, 100);
 		// HP is drawn on a 0–400 scale, and the other stats on 0–100.
-		_gaugeHp.init ((float)a.hp, 400);
+		_gaugeHp.init ((float)data.hp, 400);
 		_characters [index].SetActive (true);
 	}
 

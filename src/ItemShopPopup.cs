@@ -127,28 +127,28 @@ public class ItemShopPopup : BasePopup
 	/// </summary>
 	private int onItemCost(eShopType type)
 	{
-		int num = 0;
-		int num2 = 0;
+		int cost = 0;
+		int count = 0;
 		switch (shopType)
 		{
 		case eShopType.Hp:
-			num = MonoSingleton<Constants>.instance.itemHpBuyCost + GameData.itemHp;
-			num2 = GameData.itemHp;
+			cost = MonoSingleton<Constants>.instance.itemHpBuyCost + GameData.itemHp;
+			count = GameData.itemHp;
 			break;
 		case eShopType.Mp:
-			num = MonoSingleton<Constants>.instance.itemMpBuyCost + GameData.itemMp;
-			num2 = GameData.itemMp;
+			cost = MonoSingleton<Constants>.instance.itemMpBuyCost + GameData.itemMp;
+			count = GameData.itemMp;
 			break;
 		case eShopType.Key:
-			num = MonoSingleton<Constants>.instance.itemKeyBuyCost + GameData.itemKey;
-			num2 = GameData.itemKey;
+			cost = MonoSingleton<Constants>.instance.itemKeyBuyCost + GameData.itemKey;
+			count = GameData.itemKey;
 			break;
 		}
 		string textValue = SmartLocalization.LanguageManager.Instance.GetTextValue("text_popup_itemshop_have_item");
-		curItemCount.text = string.Format(textValue, num2);
+		curItemCount.text = string.Format(textValue, count);
 		textValue = SmartLocalization.LanguageManager.Instance.GetTextValue("text_popup_itemshop_buy_cost");
-		curItemCost.text = string.Format(textValue, num);
-		return num;
+		curItemCost.text = string.Format(textValue, cost);
+		return cost;
 	}
 
 	private void onItemPlus(eShopType type)

@@ -448,20 +448,20 @@ public class PlayerController : AbstractEntity
 	// 치명타 성공 공격력
 	public int getTotalInt()
 	{
-		int str = this.inte + GameData.pointInt * 5;
+		int min = this.inte + GameData.pointInt * 5;
 		int max = this.inte + GameData.pointInt * 5;
 
 		for(int i=0; i<equipItemDatas.Length; ++i)
 		{
-			str += equipItemDatas[i].minInt;
+			min += equipItemDatas[i].minInt;
 			max += equipItemDatas[i].maxInt;
 		}
 		
 		int skillRate = GameData.boostInt + GameData.treasureMagic;
-		str = str * (100 + skillRate) / 100;
+		min = min * (100 + skillRate) / 100;
 		max = max * (100 + skillRate) / 100;
 				
-		int damage = UnityEngine.Random.Range(str, max);
+		int damage = UnityEngine.Random.Range(min, max);
 		return damage;
 	}	
 		// 방어력

@@ -27,11 +27,11 @@ public class SoundManager : MonoSingleton<SoundManager>
 	
 	private void loadSound()
 	{
-		AudioClip[] prefabs = Resources.LoadAll<AudioClip>("Sounds");
-		for(int i = 0; i < prefabs.Length; ++i)
+		AudioClip[] clips = Resources.LoadAll<AudioClip>("Sounds");
+		for(int i = 0; i < clips.Length; ++i)
 		{
 			// Two clips with the same name throw on Add.
-			soundMap.Add(prefabs[i].name, prefabs[i]);
+			soundMap.Add(clips[i].name, clips[i]);
 		}
 	}
 	

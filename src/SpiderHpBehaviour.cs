@@ -122,21 +122,21 @@ public class SpiderHpBehaviour : AbstractEntity
 		
 		int totalMoney = player.getTotalMoney(this);
 
-		string mone = totalMoney.ToString();
+		string moneyText = totalMoney.ToString();
 
-		int len = mone.Length;
+		int len = moneyText.Length;
 
 		for(int i = 0; i < len; i++)
 		{
-			if(int.TryParse(mone[i].ToString(), out coin_count[i]))
+			if(int.TryParse(moneyText[i].ToString(), out coin_count[i]))
 			{
 				
 			}
 
 			for(int j = 0; j < coin_count[i]; j++)
 			{
-				GameObject moneyPool = MonoSingleton<PoolManager>.instance.moneyPool.pop();
-				moneyPool.GetComponent<ItemMoney>().initData(transform, (len - 1) - i, i);
+				GameObject moneyObj = MonoSingleton<PoolManager>.instance.moneyPool.pop();
+				moneyObj.GetComponent<ItemMoney>().initData(transform, (len - 1) - i, i);
 			}
 		}
 	}
@@ -150,8 +150,8 @@ public class SpiderHpBehaviour : AbstractEntity
 
 		if(!MonoSingleton<GameManager>.instance.checkRandom(rate)) return;
 
-        GameObject diaPool = MonoSingleton<PoolManager>.instance.diaPool.pop();
-        diaPool.GetComponent<ItemDia>().initData(transform);
+        GameObject diaObj = MonoSingleton<PoolManager>.instance.diaPool.pop();
+        diaObj.GetComponent<ItemDia>().initData(transform);
 	}
 	
 	// 키 아이템.
@@ -163,8 +163,8 @@ public class SpiderHpBehaviour : AbstractEntity
 
 		if(!MonoSingleton<GameManager>.instance.checkRandom(rate)) return;
 
-        GameObject keyPool = MonoSingleton<PoolManager>.instance.keyPool.pop();
-        keyPool.GetComponent<ItemKey>().initData(transform);
+        GameObject keyObj = MonoSingleton<PoolManager>.instance.keyPool.pop();
+        keyObj.GetComponent<ItemKey>().initData(transform);
 	}
 	
 	// HP 아이템.
@@ -176,8 +176,8 @@ public class SpiderHpBehaviour : AbstractEntity
 
 		if(!MonoSingleton<GameManager>.instance.checkRandom(rate)) return;
 
-        GameObject hpPool = MonoSingleton<PoolManager>.instance.hpPool.pop();
-        hpPool.GetComponent<ItemHp>().initData(transform);
+        GameObject hpObj = MonoSingleton<PoolManager>.instance.hpPool.pop();
+        hpObj.GetComponent<ItemHp>().initData(transform);
 	}
 	
 	// MP 아이템.
@@ -189,7 +189,7 @@ public class SpiderHpBehaviour : AbstractEntity
 
 		if(!MonoSingleton<GameManager>.instance.checkRandom(rate)) return;
 
-        GameObject mpPool = MonoSingleton<PoolManager>.instance.mpPool.pop();
-        mpPool.GetComponent<ItemMp>().initData(transform);
+        GameObject mpObj = MonoSingleton<PoolManager>.instance.mpPool.pop();
+        mpObj.GetComponent<ItemMp>().initData(transform);
 	}
 }
