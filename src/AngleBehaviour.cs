@@ -88,7 +88,7 @@ public class AngleBehaviour : AbstractEntity
 	void onDropMoney()
 	{
 		PlayerController player = GameManager.instance.controller;
-		int rateTotal = (int)player.getTotalMoney(this);
+		int rateTotal = player.getTotalMoney(this);
 		string _score_str = rateTotal.ToString();
 		int m_length = _score_str.Length;
 
@@ -112,7 +112,7 @@ public class AngleBehaviour : AbstractEntity
 	void onDropDia()
 	{
 		PlayerController player = GameManager.instance.controller;
-		int rateTotal = (int)player.getDiaRate(this);
+		int rateTotal = player.getDiaRate(this);
 		if(!GameManager.instance.checkRandom(rateTotal)) return;
 
 		GameObject _dia = PoolManager.instance.diaPool.pop();
@@ -123,7 +123,7 @@ public class AngleBehaviour : AbstractEntity
 	void onDropKey()
 	{
 		PlayerController player = GameManager.instance.controller;
-		int rateTotal = (int)player.getKeyRate(this);
+		int rateTotal = player.getKeyRate(this);
 		if(!GameManager.instance.checkRandom(rateTotal)) return;
 
 		GameObject _key = PoolManager.instance.keyPool.pop();
@@ -134,7 +134,7 @@ public class AngleBehaviour : AbstractEntity
 	void onDropHp()
 	{
 		PlayerController player = GameManager.instance.controller;
-		int rateTotal = (int)player.getHpRate(this);
+		int rateTotal = player.getHpRate(this);
 		if(!GameManager.instance.checkRandom(rateTotal)) return;
 
 		GameObject _item = PoolManager.instance.hpPool.pop();
@@ -145,7 +145,7 @@ public class AngleBehaviour : AbstractEntity
 	void onDropMp()
 	{
 		PlayerController player = GameManager.instance.controller;
-		int rateTotal = (int)player.getMpRate(this);
+		int rateTotal = player.getMpRate(this);
 		if(!GameManager.instance.checkRandom(rateTotal)) return;
 		
 		GameObject _item = PoolManager.instance.mpPool.pop();

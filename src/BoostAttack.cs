@@ -27,7 +27,7 @@ public class BoostAttack : BaseSkill
 		FxManager.instance.play_Fx(eFxType.BoostAttack, _player.transform.position, 1f);
 		
 		// HUD Aciton
-		MonoSingleton<ListenerSystem>.instance.sendToListener(new Message("hud_buff", skillData, index, new System.Action(this.finish)));	
+		MonoSingleton<ListenerSystem>.instance.sendToListener(new Message("hud_buff", skillData, index, finish));	
 		MonoSingleton<ListenerSystem>.instance.sendToListener(new Message("hud_update", null));	
     }
     

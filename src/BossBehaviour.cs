@@ -180,7 +180,7 @@ public class BossBehaviour : AbstractEntity
 	void onDropMoney()
 	{
 		PlayerController player = GameManager.instance.controller;
-		int rateTotal = (int)player.getTotalMoney(this);
+		int rateTotal = player.getTotalMoney(this);
 		string _score_str = rateTotal.ToString();
 		int m_length = _score_str.Length;
 
@@ -203,7 +203,7 @@ public class BossBehaviour : AbstractEntity
 	void onDropDia()
 	{
 		PlayerController player = GameManager.instance.controller;
-		int rateTotal = (int)player.getDiaRate(this);
+		int rateTotal = player.getDiaRate(this);
 		if(!GameManager.instance.checkRandom(rateTotal)) return;
 		
 		GameObject _dia = PoolManager.instance.diaPool.pop();
@@ -214,7 +214,7 @@ public class BossBehaviour : AbstractEntity
 	void onDropKey()
 	{
 		PlayerController player = GameManager.instance.controller;
-		int rateTotal = (int)player.getKeyRate(this);
+		int rateTotal = player.getKeyRate(this);
 		if(!GameManager.instance.checkRandom(rateTotal)) return;
 		
 		GameObject _key = PoolManager.instance.keyPool.pop();
@@ -225,7 +225,7 @@ public class BossBehaviour : AbstractEntity
 	void onDropHp()
 	{
 		PlayerController player = GameManager.instance.controller;
-		int rateTotal = (int)player.getHpRate(this);
+		int rateTotal = player.getHpRate(this);
 		if(!GameManager.instance.checkRandom(rateTotal)) return;
 		
 		GameObject _item = PoolManager.instance.hpPool.pop();
@@ -237,7 +237,7 @@ public class BossBehaviour : AbstractEntity
 	{
 		PlayerController player = GameManager.instance.controller;
 		// Mp drop chance is the hp rate plus 30.
-		int rateTotal = (int)(30 + player.getHpRate(this));
+		int rateTotal = 30 + player.getHpRate(this);
 		
 		if(!GameManager.instance.checkRandom(rateTotal)) return;
 		

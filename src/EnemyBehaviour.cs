@@ -162,7 +162,7 @@ public class EnemyBehaviour : AbstractEntity
 		this.name = "Monster";
 
 		if(_healthbar != null)
-			_healthbar.init((float)this.hp);
+			_healthbar.init(this.hp);
 	}
 
 	protected override void onPause()
@@ -496,7 +496,7 @@ public class EnemyBehaviour : AbstractEntity
 
 		// Hits on an enemy already knocked into Chance deal a fifth of the damage, truncated: 9
 		// gives 1.
-		if(state == eCharState.Chance) return (int)(dam / 5);
+		if(state == eCharState.Chance) return dam / 5;
 		return dam;
 	}
 

@@ -91,12 +91,12 @@ public class IntroGamePanel : BasePanel {
 		// Character table ids start at 1, while list indexes start at 0.
 		CharacterData data = MonoSingleton<TableManager>.instance.getCharacterData (index + 1);
 		_selectCharacter = data.type.ToString ();
-		_gaugeStr.init ((float)data.str, 100);
-		_gaugeDex.init ((float)data.dex, 100);
-		_gaugeInt.init ((float)data.inte, 100);
-		_gaugeDef.init ((float)data.def, 100);
+		_gaugeStr.init (data.str, 100);
+		_gaugeDex.init (data.dex, 100);
+		_gaugeInt.init (data.inte, 100);
+		_gaugeDef.init (data.def, 100);
 		// HP is drawn on a 0–400 scale, and the other stats on 0–100.
-		_gaugeHp.init ((float)data.hp, 400);
+		_gaugeHp.init (data.hp, 400);
 		_characters [index].SetActive (true);
 	}
 

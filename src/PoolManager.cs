@@ -46,7 +46,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		// The factory reads the shared parent field when an object is created, not when the pool
 		// is built.
 		bossPool = new ObjectPool<GameObject>(1, () => {
-			GameObject obj = (GameObject)Instantiate(bossObj);
+			GameObject obj = Instantiate(bossObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -58,7 +58,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		// The first argument looks like an initial or maximum pool size; its meaning rests on
 		// ObjectPool.
 		enemyPool = new ObjectPool<GameObject>(10, () => {
-			GameObject obj = (GameObject)Instantiate(enemyObj);
+			GameObject obj = Instantiate(enemyObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -66,7 +66,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		parent = GameObject.Find("@Object").transform;
 		objectPool = new ObjectPool<GameObject>(10, () => {
-			GameObject obj = (GameObject)Instantiate(objectObj);
+			GameObject obj = Instantiate(objectObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -74,7 +74,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 
 		parent = GameObject.Find("@GoldBox").transform;
 		goldBoxPool = new ObjectPool<GameObject>(10, () => {
-			GameObject obj = (GameObject)Instantiate(goldBoxObj);
+			GameObject obj = Instantiate(goldBoxObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -82,7 +82,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		parent = GameObject.Find("@Damage").transform;
 		damagePool = new ObjectPool<GameObject>(20, () => {
-			GameObject obj = (GameObject)Instantiate(damageObj);
+			GameObject obj = Instantiate(damageObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -90,7 +90,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		parent = GameObject.Find("@Critical").transform;
 		criticalPool = new ObjectPool<GameObject>(5, () => {
-			GameObject obj = (GameObject)Instantiate(criticalObj);
+			GameObject obj = Instantiate(criticalObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -98,7 +98,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 
 		parent = GameObject.Find("@Money").transform;
 		moneyPool = new ObjectPool<GameObject>(10, () => {
-			GameObject obj = (GameObject)Instantiate(moneyObj);
+			GameObject obj = Instantiate(moneyObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -106,7 +106,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		parent = GameObject.Find("@Dia").transform;
 		diaPool = new ObjectPool<GameObject>(10, () => {
-			GameObject obj = (GameObject)Instantiate(diaObj);
+			GameObject obj = Instantiate(diaObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -114,7 +114,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		parent = GameObject.Find("@Key").transform;
 		keyPool = new ObjectPool<GameObject>(5, () => {
-			GameObject obj = (GameObject)Instantiate(keyObj);
+			GameObject obj = Instantiate(keyObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -122,7 +122,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		parent = GameObject.Find("@Hp").transform;
 		hpPool = new ObjectPool<GameObject>(5, () => {
-			GameObject obj = (GameObject)Instantiate(hpObj);
+			GameObject obj = Instantiate(hpObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -130,7 +130,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 		
 		parent = GameObject.Find("@Mp").transform;
 		mpPool = new ObjectPool<GameObject>(5, () => {
-			GameObject obj = (GameObject)Instantiate(mpObj);
+			GameObject obj = Instantiate(mpObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -138,7 +138,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 
 		parent = GameObject.Find("@FireBall").transform;
 		fireBallPool = new ObjectPool<GameObject>(5, () => {
-			GameObject obj = (GameObject)Instantiate(fireBallObj);
+			GameObject obj = Instantiate(fireBallObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
@@ -146,7 +146,7 @@ public class PoolManager : MonoSingleton<PoolManager>
 
 		parent = GameObject.Find("@Score").transform;
 		scorePool = new ObjectPool<GameObject>(5, () => {
-			GameObject obj = (GameObject)Instantiate(scoreObj);
+			GameObject obj = Instantiate(scoreObj);
 			obj.transform.parent = parent;
 			obj.SetActive(false);
 			return obj;
