@@ -363,8 +363,8 @@ public class GameManager : MonoSingleton<GameManager> {
 			if( enemy.position.y < -1.0f )
 				continue;
 			
-			// State value 0 is treated as dead.
-			if( (int)enemyList[i].GetComponent<AbstractEntity>().state == 0 ) //Dead
+			// Idle, state 0, is treated as dead.
+			if( enemyList[i].GetComponent<AbstractEntity>().state == eCharState.Idle )
 				continue;
 			
 			targetList.Add ( enemyList[i].gameObject );

@@ -13,8 +13,8 @@ public class PlayerController : AbstractEntity
 	public bool isJump = true;
 	
 	// order (eItemType)
-	private int[]		equipItems 			= new int[7];
-	private ItemData[]	equipItemDatas 		= new ItemData[7];
+	private int[]		equipItems 			= new int[(int)eItemType.Max];
+	private ItemData[]	equipItemDatas 		= new ItemData[(int)eItemType.Max];
 	private float		recoveryMpTime 		= 1f;
 	private float		recoveryHpTime 		= 1f;
 	
