@@ -40,15 +40,14 @@ public class BossBehaviour : AbstractEntity
 		}
 		
 		// The same value, critical or not, is taken from hp and shown.
-		int _damageValue = _value;
-		addLife(-_damageValue);
+		addLife(-_value);
 		// attacked runs after addLife; if that hit killed the boss, it leaves Dead as it is.
 		attacked (chance);
 		
 		GameObject go2 = PoolManager.instance.damagePool.pop();
 		go2.SetActive(true);
 		
-		go2.GetComponent<Damage>().initData(transform, _damageValue);		
+		go2.GetComponent<Damage>().initData(transform, _value);		
 	}
 
 	public override void magic(GameObject player, bool chance)
