@@ -49,7 +49,7 @@ public class GameSettingPopup : BasePopup
 	/// </summary>
 	public Color color_on = new Color32(98, 95, 95, 255);
 
-	public Color color_off = new Color32(byte.MaxValue, 174, 0, 255);
+	public Color color_off = new Color32(255, 174, 0, 255);
 
 	public override void onCreate(Intent it)
 	{

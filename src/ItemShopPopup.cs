@@ -45,7 +45,7 @@ public class ItemShopPopup : BasePopup
 
 	public Color color_normal = new Color32(98, 95, 95, 255);
 
-	public Color color_select = new Color32(byte.MaxValue, 174, 0, 255);
+	public Color color_select = new Color32(255, 174, 0, 255);
 
 	public override void onCreate(Intent it)
 	{
@@ -57,7 +57,7 @@ public class ItemShopPopup : BasePopup
 		onItemHp();
 		onInappItem(purchaseId);
 		// Refreshes the diamond count whenever a hud_update message is sent.
-		MonoSingleton<ListenerSystem>.instance.addListener(new Listener(base.gameObject, "hud_update", "updateMoney"));
+		MonoSingleton<ListenerSystem>.instance.addListener(new Listener(this.gameObject, "hud_update", "updateMoney"));
 	}
 
 	/// <summary>

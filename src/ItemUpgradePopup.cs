@@ -43,7 +43,7 @@ public class ItemUpgradePopup : BasePopup
 
 	public Color color_normal = new Color32(98, 95, 95, 255);
 
-	public Color color_select = new Color32(byte.MaxValue, 174, 0, 255);
+	public Color color_select = new Color32(255, 174, 0, 255);
 
 	private bool _tooltipClick;
 
@@ -115,7 +115,7 @@ public class ItemUpgradePopup : BasePopup
 
 	public void onPrevTooltip()
 	{
-		if (!(_selectdSlot == null))
+		if (_selectdSlot != null)
 		{
 			_tooltipClick = true;
 			_tooltipTime = 0.5f;
@@ -126,7 +126,7 @@ public class ItemUpgradePopup : BasePopup
 
 	public void onNextTooltip()
 	{
-		if (!(_selectdSlot == null))
+		if (_selectdSlot != null)
 		{
 			_tooltipClick = true;
 			_tooltipTime = 0.5f;
