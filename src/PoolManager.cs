@@ -55,8 +55,8 @@ public class PoolManager : MonoSingleton<PoolManager>
 		// If a pool creates objects lazily, they all go under the last parent set, "@Score", not
 		// their own.
 		parent = GameObject.Find("@Monster").transform;
-		// The first argument looks like an initial or maximum pool size; its meaning rests on
-		// ObjectPool.
+		// The first argument is how many objects are made up front; an empty pool makes more as
+		// they are needed.
 		enemyPool = new ObjectPool<GameObject>(10, () => {
 			GameObject obj = Instantiate(enemyObj);
 			obj.transform.parent = parent;
