@@ -31,6 +31,13 @@ public abstract class Play : IDisposable
         Host.Start();
     }
 
+    /// <summary>Runs the game a few frames at a time until the condition holds, at most the given seconds.</summary>
+    protected bool Until(Func<bool> done, float seconds, string step = "0.05")
+    {
+        for (float t = 0; t < seconds && !done(); t += float.Parse(step)) Do("wait " + step);
+        return done();
+    }
+
     /// <summary>Runs host command lines and gives what they printed.</summary>
     protected string Do(params string[] lines)
     {

@@ -17,13 +17,6 @@ public class RunTests : Play
     static bool Shown(string name) => GameObject.Find(name) != null;
     static int Coins => Engine.Objects().Count(g => g.name == "Money(Clone)");
 
-    /// <summary>Runs the game a few frames at a time until the condition holds, at most the given seconds.</summary>
-    bool Until(Func<bool> done, float seconds, string step = "0.05")
-    {
-        for (float t = 0; t < seconds && !done(); t += float.Parse(step)) Do("wait " + step);
-        return done();
-    }
-
     [Fact]
     public void MonstersWalkInAndTheHerosBlowsKillThemForScoreAndCoins()
     {

@@ -38,9 +38,9 @@ public class StageTests : Play
         Assert.Equal(-1, GameData.getTreasureItem(3));
         for (int i = 0; i < 20 && GameObject.Find("BossBanner") == null; i++) Do("wait 1");
         Assert.Contains("BossBannerText: BOSS", Screen());
-        for (int i = 0; i < 100 && Object.FindObjectOfType<BossBehaviour>() == null; i++) Do("wait 0.05");
+        Until(() => Object.FindObjectOfType<BossBehaviour>() != null, 5);
         BossBehaviour boss = Object.FindObjectOfType<BossBehaviour>();
-        for (int i = 0; i < 200 && GameData.bossDead == 0; i++) Do("wait 0.05");
+        Until(() => GameData.bossDead != 0, 10);
         Do("wait 1");
         Assert.Equal(eCharState.Dead, boss.state);
         Until("scene InGame", 20);
